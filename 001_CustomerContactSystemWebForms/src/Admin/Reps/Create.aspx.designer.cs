@@ -1,0 +1,14 @@
+namespace CustomerContactSystem.WebForms.Admin.Reps
+{
+    public partial class Create
+    {
+        protected global::System.Web.UI.WebControls.Label FirstNameCaption;
+        protected global::System.Web.UI.WebControls.TextBox FirstName;
+        protected global::System.Web.UI.WebControls.Label SecondNameCaption;
+        protected global::System.Web.UI.WebControls.TextBox SecondName;
+        protected global::System.Web.UI.WebControls.Label EmailCaption;
+        protected global::System.Web.UI.WebControls.TextBox Email;
+        protected global::System.Web.UI.WebControls.Button CreateNewRep;
+        protected global::System.Web.UI.WebControls.Label ErrorMsg;
+    }
+}

@@ -1,0 +1,38 @@
+using System;
+
+namespace CustomerContactSystem.WebForms.Enquiries
+{
+    public partial class SetAsAnon : BasePage
+    {
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            if (!IsValidPageRequest(true, true, "id"))
+            {
+                return;
+            }
+            
+            EnquiryIdCaption.Text = Request.QueryString["id"];
+            EnquiryIdCaption.NavigateUrl = "~/Enquiries/View.aspx?id=" + Request.QueryString["id"];
+        }
+
+        /// <summary>
+        /// Attributes the change to the logged-in user; the redirect uses the id from the query
+        /// string.
+        /// </summary>
+        protected void SubmitSetAsAnonClick(object sender, EventArgs e)
+        {
+            if (!IsValidPageRequest(true, false, "id"))
+            {
+                return;
+            }
+
+            int enquiryId = int.Parse(Request.QueryString["id"]);
+            // There is no null check here, unlike Edit; an unknown id fails on the next line.
+            var enquiry = EnquiryRepository.GetById(enquiryId);
+            enquiry.SetAsAnonymous(LoggedUser.DisplayName);
+            EnquiryRepository.Update(enquiry);
+
+            Response.Redirect("~/Enquiries/View.aspx?id=" + Request.QueryString["id"]);
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace CustomerContactSystem.WebForms.SubMenus
+{
+    public partial class LoginMenu : System.Web.UI.UserControl
+    {
+        protected void Page_Load(object sender, EventArgs e)
+        {
+        }
+    }
+}

@@ -1,0 +1,4 @@
+namespace CustomerContactSystem.Core.Infrastructure.Domain
+{
+    public abstract class Entity : EntityBase<int> { }
+}
