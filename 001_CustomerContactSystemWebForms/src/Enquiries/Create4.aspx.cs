@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
-using CustomerContactSystem.Core.Infrastructure.DataAccess.Extensions;
 using CustomerContactSystem.Core.Infrastructure.Utility;
 using CustomerContactSystem.Core.Model;
 

@@ -10,7 +10,6 @@ using NHibernate.Criterion.Lambda;
 using CustomerContactSystem.Core.DataAccess.nHibernate;
 using CustomerContactSystem.Core.Model;
 using CustomerContactSystem.Core.Infrastructure.Email;
-using CustomerContactSystem.Core.Services.FySIncidents;
 using CustomerContactSystem.Core.AppServices.FixYourStreet;
 
 using StructureMap;

@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using System.Web.UI.WebControls;
-using CustomerContactSystem.Core.Infrastructure.DataAccess.Extensions;
 
 namespace CustomerContactSystem.WebForms.Admin.Categories
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Web.UI.WebControls;
-using CustomerContactSystem.Core.Infrastructure.DataAccess.Extensions;
 using CustomerContactSystem.Core.Model;
 
 namespace CustomerContactSystem.WebForms.Admin.Departments

@@ -9,8 +9,6 @@ using CustomerContactSystem.Core.Model;
 using CustomerContactSystem.Core.Infrastructure;
 using CustomerContactSystem.Core.Infrastructure.DataAccess;
 using System.Collections.Generic;
-using CustomerContactSystem.Core.AppServices.Commands;
-using CustomerContactSystem.Core.AppServices.Command;
 using CustomerContactSystem.Core.AppServices.Query;
 
 namespace CustomerContactSystem.WebForms.Admin.Reps

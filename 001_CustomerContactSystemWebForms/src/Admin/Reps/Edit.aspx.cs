@@ -7,7 +7,7 @@ namespace CustomerContactSystem.WebForms.Admin.Reps
     {
         protected void Page_Load(object sender, EventArgs e)
         {
-            if (!IsValidPageRequest(requireLogin: true, queryStringRequired: true, queryStringParam: "id"))
+            if (!IsValidPageRequest(loggedUserRequired: true, ensureNotPostBack: true, requiredQueryStrings: "id"))
             {
                 return;
             }
@@ -34,7 +34,7 @@ namespace CustomerContactSystem.WebForms.Admin.Reps
         //when update button is clicked
         protected void UpdateRepClick(object sender, EventArgs e)
         {
-            if (!IsValidPageRequest(requireLogin: true, queryStringRequired: false, queryStringParam: "id"))
+            if (!IsValidPageRequest(loggedUserRequired: true, ensureNotPostBack: false, requiredQueryStrings: "id"))
             {
                 return;
             }

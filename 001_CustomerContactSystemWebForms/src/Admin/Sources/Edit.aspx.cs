@@ -6,7 +6,7 @@ namespace CustomerContactSystem.WebForms.Admin.Sources
     {
         protected void Page_Load(object sender, EventArgs e)
         {
-            if (!IsValidPageRequest(requireLogin: true, queryStringRequired: true, queryStringParam: "id"))
+            if (!IsValidPageRequest(loggedUserRequired: true, ensureNotPostBack: true, requiredQueryStrings: "id"))
             {
                 return;
             }
@@ -30,7 +30,7 @@ namespace CustomerContactSystem.WebForms.Admin.Sources
         //when update button is clicked
         protected void UpdateSourceClick(object sender, EventArgs e)
         {
-            if (!IsValidPageRequest(requireLogin: true, queryStringRequired: false, queryStringParam: "id"))
+            if (!IsValidPageRequest(loggedUserRequired: true, ensureNotPostBack: false, requiredQueryStrings: "id"))
             {
                 return;
             }

@@ -8,7 +8,7 @@ namespace CustomerContactSystem.WebForms.Enquiries.Comments
     {
         protected void Page_Load(object sender, EventArgs e)
         {
-            if (!IsValidPageRequest(requireLogin: true, queryStringRequired: true, queryStringParam: "id"))
+            if (!IsValidPageRequest(loggedUserRequired: true, ensureNotPostBack: true, requiredQueryStrings: "id"))
             {
                 return;
             }
@@ -70,7 +70,7 @@ namespace CustomerContactSystem.WebForms.Enquiries.Comments
         //when submit button is clicked
         protected void SubmitCommentClick(object sender, EventArgs e)
         {
-            if (!IsValidPageRequest(requireLogin: true, queryStringRequired: false, queryStringParam: "id"))
+            if (!IsValidPageRequest(loggedUserRequired: true, ensureNotPostBack: false, requiredQueryStrings: "id"))
             {
                 return;
             }

@@ -1,5 +1,4 @@
 using System;
-using CustomerContactSystem.Core.Infrastructure.DataAccess.Extensions;
 
 namespace CustomerContactSystem.WebForms.Enquiries.Customers
 {

@@ -8,7 +8,7 @@ namespace CustomerContactSystem.WebForms.Enquiries.Documents
     {
         protected void Page_Load(object sender, EventArgs e)
         {
-            if (!IsValidPageRequest(requireLogin: true, queryStringRequired: true, queryStringParam: "id"))
+            if (!IsValidPageRequest(loggedUserRequired: true, ensureNotPostBack: true, requiredQueryStrings: "id"))
             {
                 return;
             }
@@ -33,7 +33,7 @@ namespace CustomerContactSystem.WebForms.Enquiries.Documents
         //when submit button is clicked
         protected void SubmitDocumentClick(object sender, EventArgs e)
         {
-            if (!IsValidPageRequest(requireLogin: true, queryStringRequired: false, queryStringParam: "id"))
+            if (!IsValidPageRequest(loggedUserRequired: true, ensureNotPostBack: false, requiredQueryStrings: "id"))
             {
                 return;
             }

@@ -49,16 +49,16 @@ namespace CustomerContactSystem.Core.AppServices.FixYourStreet
             switch(status)
             {
                 case "O":
-                    fystatus = FixYourStreetClient.IncidentStatus.open;
+                    fystatus = FixYourStreetClient.IncidentStatus.Open;
                     break;
                 case "P":
-                    fystatus = FixYourStreetClient.IncidentStatus.pending;
+                    fystatus = FixYourStreetClient.IncidentStatus.InProgress;
                     break;
                 case "C":
-                    fystatus = FixYourStreetClient.IncidentStatus.closed;
+                    fystatus = FixYourStreetClient.IncidentStatus.Closed;
                     break;
                 case "M":
-                    fystatus = FixYourStreetClient.IncidentStatus.here;
+                    fystatus = FixYourStreetClient.IncidentStatus.ClosedWithCommitment;
                     break;
             }
 
