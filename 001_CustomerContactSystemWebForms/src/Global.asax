@@ -1,0 +1,1 @@
+<%@ Application Language="C#" Inherits="CustomerContactSystem.WebForms.Global" %>
