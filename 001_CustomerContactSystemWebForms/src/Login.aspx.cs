@@ -73,8 +73,9 @@ namespace CustomerContactSystem.WebForms
                 return false;
             }
 
+            // Mono reads a rooted path such as /Customers/Search.aspx as an absolute file URI.
             Uri absolute;
-            return !Uri.TryCreate(location, UriKind.Absolute, out absolute);
+            return !Uri.TryCreate(location, UriKind.Absolute, out absolute) || (absolute.IsFile && path.StartsWith("/", StringComparison.Ordinal));
         }
 
         //checks the login is valid

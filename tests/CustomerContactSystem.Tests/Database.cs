@@ -1,0 +1,47 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
+using MySql.Data.MySqlClient;
+using NHibernate;
+using NHibernate.Cfg;
+
+namespace CustomerContactSystem.Tests
+{
+    /// <summary>
+    /// The site's database, reached with the NHibernate settings and mappings of the site's own web.config,
+    /// and by plain parameterised SQL for checks and setup.
+    /// </summary>
+    public static class Database
+    {
+        private static readonly Lazy<ISessionFactory> Factory = new Lazy<ISessionFactory>(() =>
+        {
+            var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            while (!File.Exists(Path.Combine(dir.FullName, "CustomerContactSystem.slnx"))) dir = dir.Parent;
+            var webConfig = XDocument.Load(Path.Combine(dir.FullName, "001_CustomerContactSystemWebForms", "src", "web.config"));
+            var section = webConfig.Root.Element(XName.Get("hibernate-configuration", "urn:nhibernate-configuration-2.2"));
+            return new Configuration().Configure(section.CreateReader()).BuildSessionFactory();
+        });
+
+        public static ISession OpenSession()
+        {
+            return Factory.Value.OpenSession();
+        }
+
+        public static object Scalar(string sql, params object[] values)
+        {
+            using (var connection = new MySqlConnection("Server=127.0.0.1;Database=CustomerContactSystem;Uid=ccs;Pwd=ccs;SslMode=None"))
+            {
+                connection.Open();
+                var command = new MySqlCommand(sql, connection);
+                for (var i = 0; i < values.Length; i++) command.Parameters.AddWithValue("@p" + i, values[i]);
+                return command.ExecuteScalar();
+            }
+        }
+
+        public static string Unique(string stem)
+        {
+            return stem + Guid.NewGuid().ToString("N").Substring(0, 8);
+        }
+    }
+}
