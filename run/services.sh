@@ -16,7 +16,7 @@ stop_services() {
   sleep 1
 }
 stop_services
-mkdir -p /tmp/ccs/mail "$SITE/Docs"
+mkdir -p /tmp/ccs/mail/cur /tmp/ccs/mail/new /tmp/ccs/mail/tmp "$SITE/Docs"
 service mariadb start >/dev/null
 if ! mysql -e "USE CustomerContactSystem" 2>/dev/null; then
   mysql -e "CREATE DATABASE CustomerContactSystem;

@@ -39,6 +39,28 @@ namespace CustomerContactSystem.Tests
             }
         }
 
+        /// <summary>Adds a user of the seeded department and group, with the given password, and returns its id.</summary>
+        public static int AddUser(string username, string password, bool active)
+        {
+            return Convert.ToInt32(Scalar("INSERT INTO Users (DepartmentId, UserGroupId, Username, Password, Email, DisplayName, IsActive) " +
+                "VALUES (1, 1, @p0, @p1, @p2, @p0, @p3); SELECT LAST_INSERT_ID();", username, password, username + "@ccs.example", active));
+        }
+
+        /// <summary>The message the mail stand-in received for that address, or null after five seconds.</summary>
+        public static string MailTo(string address)
+        {
+            for (var i = 0; i < 50; i++)
+            {
+                foreach (var file in Directory.GetFiles("/tmp/ccs/mail/new"))
+                {
+                    var text = File.ReadAllText(file);
+                    if (text.Contains("To: " + address)) return text;
+                }
+                System.Threading.Thread.Sleep(100);
+            }
+            return null;
+        }
+
         public static string Unique(string stem)
         {
             return stem + Guid.NewGuid().ToString("N").Substring(0, 8);

@@ -8,7 +8,7 @@ namespace CustomerContactSystem.Tests
         public void LogIn_RefusesBadInputWithItsMessage()
         {
             var inactive = Database.Unique("inactive");
-            Database.Scalar("INSERT INTO Users (DepartmentId, UserGroupId, Username, Password, Email, DisplayName, IsActive) VALUES (1, 1, @p0, 'pw', 'x@ccs.example', 'Inactive', 0)", inactive);
+            Database.AddUser(inactive, "pw", false);
             var site = new SiteClient();
             var cases = new[]
             {

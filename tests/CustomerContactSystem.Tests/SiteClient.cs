@@ -25,7 +25,7 @@ namespace CustomerContactSystem.Tests
             return Read(_http.GetAsync(Root + path).Result);
         }
 
-        /// <summary>Posts the page last fetched back to path; field names without a '$' get the content prefix.</summary>
+        /// <summary>Posts the page last fetched back to path; field names other than __X and a.$b get the content prefix.</summary>
         public string PostBack(string path, string button, params string[] fields)
         {
             var form = Regex.Matches(Html, "<input type=\"hidden\" name=\"(__[A-Z]+)\" id=\"[^\"]*\" value=\"([^\"]*)\"")
@@ -52,7 +52,7 @@ namespace CustomerContactSystem.Tests
 
         private static string Name(string field)
         {
-            return field.Contains("$") ? field : Prefix + field;
+            return field.Contains("$") || field.StartsWith("__") ? field : Prefix + field;
         }
 
         private string Read(HttpResponseMessage response)
