@@ -140,7 +140,7 @@ namespace CustomerContactSystem.WebForms.Admin.Users
             _user.PasswordMatch = Password.Text;
             _user.FirstPointOfContact = FrontLine.Checked;
             _user.AreaCovered = AreaCovered.Text;
-            _user.IsActive = true;
+            _user.IsActive = IsActive.Checked;
 
             // validate user
             if (!IsValidObject(_user, ErrorMsg))
