@@ -34,6 +34,7 @@ namespace CustomerContactSystem.Tests
             {
                 form[Name(fields[i])] = fields[i + 1];
             }
+            foreach (var key in form.Where(f => f.Value == null).Select(f => f.Key).ToList()) form.Remove(key);
             if (button != null) form[Name(button)] = "x";
             return Read(_http.PostAsync(Root + path, new FormUrlEncodedContent(form)).Result);
         }

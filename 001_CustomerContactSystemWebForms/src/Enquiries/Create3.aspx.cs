@@ -92,7 +92,7 @@ namespace CustomerContactSystem.WebForms.Enquiries
                     SubmittedBy = LoggedUser,
                     SubmittedByDepartment = LoggedUser.Department,
                     SubmittedByGroup = LoggedUser.UserGroup,
-                    EnquiryDetail = EnquiryDetail.Text.HtmlStripped().Replace("/n", "<br />"),
+                    EnquiryDetail = EnquiryDetail.Text.HtmlStripped().Replace("\n", "<br />"),
                     Deadline = deadlineDate,
                     IsMediaEnquiry = IsMediaEnquiry.Checked,
                     IsConfidential = IsConfidential.Checked,

@@ -86,7 +86,7 @@ namespace CustomerContactSystem.WebForms.Enquiries
             SetDropDownListIndexFromValue(Reps, enquiry.Rep != null ? enquiry.Rep.Id.ToString(CultureInfo.InvariantCulture) : "0");
             // Stored detail uses "<br />" for line breaks; it is shown with the marker "/n" and
             // UpdateEnquiryClick turns "/n" back into "<br />".
-            EnquiryDetail.Text = enquiry.EnquiryDetail.Replace("<br />", "/n");
+            EnquiryDetail.Text = enquiry.EnquiryDetail.Replace("<br />", "\n");
             // This format must match the comparison in GetChanges, or every save would log a
             // deadline change.
             Deadline.Text = enquiry.Deadline.ToString("dd/MM/yyyy HH:mm");
@@ -152,7 +152,7 @@ namespace CustomerContactSystem.WebForms.Enquiries
             enquiry.Rep = (Reps.SelectedIndex == 0) ? null : RepRepository.LoadReference(int.Parse(Reps.SelectedItem.Value));
             // HTML is stripped before "/n" is turned into "<br />", so the only markup kept is the
             // line breaks added here.
-            enquiry.EnquiryDetail = EnquiryDetail.Text.HtmlStripped().Replace("/n", "<br />");
+            enquiry.EnquiryDetail = EnquiryDetail.Text.HtmlStripped().Replace("\n", "<br />");
 
             if (!IsValidObject(enquiry, UpdateEnquiryResultMessage))
             {
@@ -281,7 +281,7 @@ namespace CustomerContactSystem.WebForms.Enquiries
 
             // Uses the same "/n" form shown in the textbox, so an unedited detail is not logged as
             // changed.
-            if (enquiry.EnquiryDetail.Replace("<br />", "/n") != EnquiryDetail.Text.Trim())
+            if (enquiry.EnquiryDetail.Replace("<br />", "\n") != EnquiryDetail.Text.Trim())
             {
                 changes.Add(new EnquiryHistory
                 {

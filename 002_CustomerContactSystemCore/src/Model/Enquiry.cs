@@ -265,7 +265,7 @@ namespace CustomerContactSystem.Core.Model
             var comment = new EnquiryComment
                               {
                                   AddedBy = addedBy,
-                                  Comment = commentText.HtmlStripped().Replace("/n", "<br />"),
+                                  Comment = commentText.HtmlStripped().Replace("\n", "<br />"),
                                   CommentDate = DateTime.Now,
                                   Enquiry = this,
                                   FixYourStreetCommentId = 0,
@@ -348,7 +348,7 @@ namespace CustomerContactSystem.Core.Model
             if (comment != null)
             {
                 // Uses the same cleanup as AddComment, so edited text is stored in the same form.
-                comment.Comment = commentText.HtmlStripped().Replace("/n", "<br />");
+                comment.Comment = commentText.HtmlStripped().Replace("\n", "<br />");
                 comment.SentToFixYourStreet = sendToFixYourStreet;
                 var commitmentAddition = "";
                 if (CommitmentClosure != null)
