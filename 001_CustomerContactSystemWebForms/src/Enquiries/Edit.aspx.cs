@@ -84,8 +84,8 @@ namespace CustomerContactSystem.WebForms.Enquiries
             IsMediaEnquiry.Checked = enquiry.IsMediaEnquiry;
             IsConfidential.Checked = enquiry.IsConfidential;
             SetDropDownListIndexFromValue(Reps, enquiry.Rep != null ? enquiry.Rep.Id.ToString(CultureInfo.InvariantCulture) : "0");
-            // Stored detail uses "<br />" for line breaks; it is shown with the marker "/n" and
-            // UpdateEnquiryClick turns "/n" back into "<br />".
+            // Stored detail uses "<br />" for line breaks; it is shown with line breaks and
+            // UpdateEnquiryClick turns them back into "<br />".
             EnquiryDetail.Text = enquiry.EnquiryDetail.Replace("<br />", "\n");
             // This format must match the comparison in GetChanges, or every save would log a
             // deadline change.
@@ -150,7 +150,7 @@ namespace CustomerContactSystem.WebForms.Enquiries
             enquiry.IsConfidential = IsConfidential.Checked;
             // Index 0 is the "--N/A--" item, so it clears the rep.
             enquiry.Rep = (Reps.SelectedIndex == 0) ? null : RepRepository.LoadReference(int.Parse(Reps.SelectedItem.Value));
-            // HTML is stripped before "/n" is turned into "<br />", so the only markup kept is the
+            // HTML is stripped before each line break is turned into "<br />", so the only markup kept is the
             // line breaks added here.
             enquiry.EnquiryDetail = EnquiryDetail.Text.HtmlStripped().Replace("\n", "<br />");
 
@@ -279,7 +279,7 @@ namespace CustomerContactSystem.WebForms.Enquiries
                 }
             }
 
-            // Uses the same "/n" form shown in the textbox, so an unedited detail is not logged as
+            // Uses the same line-break form shown in the textbox, so an unedited detail is not logged as
             // changed.
             if (enquiry.EnquiryDetail.Replace("<br />", "\n") != EnquiryDetail.Text.Trim())
             {
