@@ -157,9 +157,8 @@ namespace CustomerContactSystem.Core.AppServices.Query
 
             }
 
-            // A specific referee overrides department and group in the same way. Each branch
-            // declares its own alias, and department and group together add two joins on
-            // CurrentReferral.
+            // A specific referee overrides department and group in the same way. Department and
+            // group share one join on CurrentReferral.
             if (CurrentlyReferredToId > 0)
             {
                 EnquiryCurrentReferral refAlias = null;
@@ -167,15 +166,18 @@ namespace CustomerContactSystem.Core.AppServices.Query
             }
             else
             {
+                EnquiryCurrentReferral refAlias = null;
+                if (CurrentlyReferredToDepartmentId > 0 || CurrentlyReferredToGroupId > 0)
+                {
+                    obj = obj.JoinAlias(e => e.CurrentReferral, () => refAlias);
+                }
                 if (CurrentlyReferredToDepartmentId > 0)
                 {
-                    EnquiryCurrentReferral refAlias = null;
-                    obj = obj.JoinAlias(e => e.CurrentReferral, () => refAlias).Where(() => refAlias.CurrentlyReferredToDepartment.Id == CurrentlyReferredToDepartmentId);
+                    obj = obj.Where(() => refAlias.CurrentlyReferredToDepartment.Id == CurrentlyReferredToDepartmentId);
                 }
                 if (CurrentlyReferredToGroupId > 0)
                 {
-                    EnquiryCurrentReferral refAlias = null;
-                    obj = obj.JoinAlias(e => e.CurrentReferral, () => refAlias).Where(() => refAlias.CurrentlyReferredToGroup.Id == CurrentlyReferredToGroupId);
+                    obj = obj.Where(() => refAlias.CurrentlyReferredToGroup.Id == CurrentlyReferredToGroupId);
                 }
             }
             if (EverReferredToId > 0)
