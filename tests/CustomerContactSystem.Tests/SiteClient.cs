@@ -16,6 +16,9 @@ namespace CustomerContactSystem.Tests
         public const string Prefix = "ctl00$ContentPlaceHolder1$";
         private readonly HttpClient _http = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false, CookieContainer = new CookieContainer() });
 
+        /// <summary>A file (field, file name, bytes) for the next PostBack to send as multipart form data.</summary>
+        public System.Tuple<string, string, byte[]> Upload { get; set; }
+
         public HttpResponseMessage Last { get; private set; }
         public string Html { get; private set; }
         public string Location { get { return Last.Headers.Location == null ? null : Last.Headers.Location.OriginalString; } }
@@ -36,7 +39,12 @@ namespace CustomerContactSystem.Tests
             }
             foreach (var key in form.Where(f => f.Value == null).Select(f => f.Key).ToList()) form.Remove(key);
             if (button != null) form[Name(button)] = "x";
-            return Read(_http.PostAsync(Root + path, new FormUrlEncodedContent(form)).Result);
+            if (Upload == null) return Read(_http.PostAsync(Root + path, new FormUrlEncodedContent(form)).Result);
+            var multipart = new MultipartFormDataContent();
+            foreach (var field in form) multipart.Add(new StringContent(field.Value), field.Key);
+            multipart.Add(new ByteArrayContent(Upload.Item3), Name(Upload.Item1), Upload.Item2);
+            Upload = null;
+            return Read(_http.PostAsync(Root + path, multipart).Result);
         }
 
         public void LogIn(string username, string password)

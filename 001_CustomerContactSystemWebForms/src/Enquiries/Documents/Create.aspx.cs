@@ -55,7 +55,6 @@ namespace CustomerContactSystem.WebForms.Enquiries.Documents
             //check upload fiel
             string uploadedFilename = GetUploadedFileName();
             string fileextenstion = uploadedFilename.Substring(uploadedFilename.LastIndexOf(".", StringComparison.Ordinal) + 1).ToLower();
-            string savefilename = Guid.NewGuid() + "." + fileextenstion;
 
             //document site URL
             string documentSubFolder = ConfigSettings.DocumentsFolder;
@@ -85,7 +84,7 @@ namespace CustomerContactSystem.WebForms.Enquiries.Documents
                 System.IO.Directory.CreateDirectory(path);
             }
 
-            DocumentFile.PostedFile.SaveAs(Server.MapPath("~/Docs/" + document.SavePath() + savefilename));
+            DocumentFile.PostedFile.SaveAs(Server.MapPath("~/Docs/" + document.SavePath() + document.FileName));
 
             EnquiryRepository.Update(enquiry);
 
