@@ -1,6 +1,6 @@
 # Sourced by run/start.sh and run/test.sh: installs what is missing from Debian, starts MariaDB (creating and
-# seeding the database when it is missing), builds, and starts the mail stand-in and the site at
-# http://127.0.0.1:8080/ behind nginx. Logs and received mail go under /tmp/ccs.
+# seeding the database when it is missing), builds, and starts the mail and Fix Your Street stand-ins and the
+# site at http://127.0.0.1:8080/ behind nginx. Logs, received mail and the stand-in's data go under /tmp/ccs.
 ROOT=$(cd "$(dirname "${BASH_SOURCE[0]}")/.." && pwd)
 SITE=$ROOT/001_CustomerContactSystemWebForms/src
 export MONO_IOMAP=all
@@ -13,6 +13,7 @@ stop_services() {
   [ -f /tmp/ccs/nginx.pid ] && kill "$(cat /tmp/ccs/nginx.pid)" 2>/dev/null || true
   pkill -f "fastcgi-mono-server4.exe /applications=/:$SITE" 2>/dev/null || true
   pkill -f "aiosmtpd -n -l 127.0.0.1:2525" 2>/dev/null || true
+  pkill -f "stubs/fixyourstreet/server.py" 2>/dev/null || true
   sleep 1
 }
 stop_services
@@ -27,6 +28,8 @@ fi
 dotnet build "$ROOT/CustomerContactSystem.slnx" -nologo -v q
 trap stop_services EXIT
 /usr/bin/python3 -m aiosmtpd -n -l 127.0.0.1:2525 -c aiosmtpd.handlers.Mailbox /tmp/ccs/mail > /tmp/ccs/smtp.log 2>&1 &
+cp "$ROOT/stubs/fixyourstreet/data.json" /tmp/ccs/fys.json
+/usr/bin/python3 "$ROOT/stubs/fixyourstreet/server.py" /tmp/ccs/fys.json 8081 > /tmp/ccs/fys.log 2>&1 &
 fastcgi-mono-server4 /applications=/:$SITE /socket=tcp:127.0.0.1:9000 > /tmp/ccs/fastcgi.log 2>&1 &
 nginx -p "$ROOT/" -c run/nginx.conf
 for i in $(seq 1 120); do

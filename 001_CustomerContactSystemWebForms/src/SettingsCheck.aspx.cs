@@ -85,7 +85,7 @@ namespace CustomerContactSystem.WebForms
         /// </summary>
         private void DoDefaultGroupCheck()
         {
-            var defaultGroup = UserRepository.GetById(ConfigSettings.DefaultGroupId);
+            var defaultGroup = UserGroupRepository.GetById(ConfigSettings.DefaultGroupId);
             DefaultGroupCheck.Text = defaultGroup != null ? "Success!" : "Failed! - DefaultGroupId in web.config does not match an Id in your UserGroups table";
         }
 
