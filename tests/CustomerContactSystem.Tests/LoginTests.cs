@@ -46,11 +46,14 @@ namespace CustomerContactSystem.Tests
         }
 
         [Fact]
-        public void LogIn_ReturnsToLocalReturnUrlWithItsQuery_ButNotToAnotherSite()
+        public void AnonymousPage_SendsToLogin_WhichReturnsThereWithItsQuery_ButNotToAnotherSite()
         {
             var site = new SiteClient();
-            site.Get("Login.aspx?return=/Customers/Search.aspx&querystring=firstname@ann|page@2");
-            site.PostBack("Login.aspx?return=/Customers/Search.aspx&querystring=firstname@ann|page@2", "LoginUser", "Username", "admin", "Password", "admin");
+            site.Get("Customers/Search.aspx?firstname=ann&page=2");
+            var login = site.Location.TrimStart('/');
+            Assert.Equal("Login.aspx?return=/Customers/Search.aspx&querystring=firstname@ann|page@2", login);
+            site.Get(login);
+            site.PostBack(login, "LoginUser", "Username", "admin", "Password", "admin");
             Assert.Equal("/Customers/Search.aspx?firstname=ann&page=2", site.Location);
 
             site = new SiteClient();
