@@ -25,11 +25,15 @@ namespace CustomerContactSystem.Tests
             }
         }
 
-        /// <summary>Adds an incident (category 1, matched to the seeded category) and a resident's comment on it to the stand-in's store.</summary>
+        /// <summary>
+        /// Adds an incident (category 1, matched to the seeded category) and a resident's comment on it to the stand-in's store, under
+        /// an id that neither the store nor an earlier run's imports have used.
+        /// </summary>
         private static int AddIncident(string description)
         {
             var data = File.ReadAllText(StandInData);
-            var id = Regex.Matches(data, "\"id\": (\\d+)").Cast<Match>().Max(m => int.Parse(m.Groups[1].Value)) + 1;
+            var id = Regex.Matches(data, "\"id\": (\\d+)").Cast<Match>().Select(m => int.Parse(m.Groups[1].Value))
+                .Concat(new[] { Convert.ToInt32(Database.Scalar("SELECT GREATEST(COALESCE(MAX(FixYourStreetId), 0), COALESCE((SELECT MAX(FixYourStreetCommentId) FROM EnquiryComments), 0)) FROM Enquiries")) }).Max() + 1;
             data = data.Replace("\"incidents\": [", "\"incidents\": [{\"id\": " + id + ", \"incident_title\": \"T\", \"incident_description\": \"" + description +
                 "\", \"incident_date\": \"2026-12-05 08:00:00\", \"active\": 1, \"status\": \"O\", \"categories\": [{\"category_id\": 1, \"category_title\": \"Roads\"}]},");
             data = data.Replace("\"comments\": [", "\"comments\": [{\"id\": " + id + ", \"incident_id\": " + id + ", \"comment_author\": \"Resident\", \"comment_description\": \"Resident says " + id +
