@@ -14,10 +14,9 @@ namespace CustomerContactSystem.Tests
 
         private string Submit(string page, string button, params string[] fields)
         {
-            _site.Get(page);
-            _site.PostBack(page, button, fields);
+            var location = _site.Submit(page, button, fields);
             Assert.Equal(302, (int)_site.Last.StatusCode);
-            return _site.Location;
+            return location;
         }
 
         private static int IdAfterHash(string location)

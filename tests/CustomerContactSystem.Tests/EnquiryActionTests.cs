@@ -19,12 +19,6 @@ namespace CustomerContactSystem.Tests
             return department;
         }
 
-        private void Submit(string page, string button, params string[] fields)
-        {
-            _site.Get(page);
-            _site.PostBack(page, button, fields);
-        }
-
         [Fact]
         public void Search_FindsByFilters_ExportsToExcel_AndShowsMyEnquiries()
         {
@@ -32,9 +26,9 @@ namespace CustomerContactSystem.Tests
             var id = CustomerAndWizardTests.CreateEnquiry(_site, "type=ffu", false, detail, "2031-02-03");
             var refereeName = Database.Unique("mine");
             var referee = Database.AddUser(refereeName, "pw", true);
-            Submit("Enquiries/Create4.aspx?id=" + id + "&type=ffu", "FinishCreateEnquiry", "Categories", "1", "Referees", referee.ToString());
+            _site.Submit("Enquiries/Create4.aspx?id=" + id + "&type=ffu", "FinishCreateEnquiry", "Categories", "1", "Referees", referee.ToString());
 
-            Submit("Enquiries/Search.aspx", "SearchEnquiries", "EnquiryTypes", "1", "EnquiryStatus", "3", "DeadlineFrom", "2031-02-03", "DeadlineTo", "2031-02-04", "OrderBy", "2", "OrderByOrder", "1");
+            _site.Submit("Enquiries/Search.aspx", "SearchEnquiries", "EnquiryTypes", "1", "EnquiryStatus", "3", "DeadlineFrom", "2031-02-03", "DeadlineTo", "2031-02-04", "OrderBy", "2", "OrderByOrder", "1");
             Assert.Contains("dt=2031-02-04", _site.Location);
             _site.Get(_site.Location.TrimStart('/'));
             Assert.Contains("View.aspx?id=" + id + "\">Anon:" + detail, _site.Html);
@@ -58,10 +52,10 @@ namespace CustomerContactSystem.Tests
             int category;
             var department = AddDepartmentWithGeneralCategory(out category);
             var id = CustomerAndWizardTests.CreateEnquiry(_site, "type=ffu", false, "Old detail", "2031-01-01");
-            Submit("Enquiries/Edit.aspx?id=" + id, "UpdateEnquiry", "Classifications", "1", "Departments", department.ToString(), "Sources", "2",
+            _site.Submit("Enquiries/Edit.aspx?id=" + id, "UpdateEnquiry", "Classifications", "1", "Departments", department.ToString(), "Sources", "2",
                 "EnquiryDetail", "New detail");
             Assert.Equal("/Enquiries/EditNewDepartment.aspx?id=" + id + "&dept=" + department, _site.Location);
-            Submit("Enquiries/EditNewDepartment.aspx?id=" + id + "&dept=" + department, "UpdateEnquiry", "Categories", category.ToString());
+            _site.Submit("Enquiries/EditNewDepartment.aspx?id=" + id + "&dept=" + department, "UpdateEnquiry", "Categories", category.ToString());
             Assert.Equal("/Enquiries/View.aspx?id=" + id, _site.Location);
 
             Assert.Equal("New detail|2|" + category, Database.Scalar("SELECT CONCAT(EnquiryDetail, '|', SourceId, '|', CategoryId) FROM Enquiries WHERE Id = @p0", id));
@@ -74,13 +68,13 @@ namespace CustomerContactSystem.Tests
         public void Close_WithoutCommitment_RecordsDeadlineMet_WithCommitmentRecordsIt()
         {
             var plain = CustomerAndWizardTests.CreateEnquiry(_site, "type=ffu", false, "To close", "2031-01-01");
-            Submit("Enquiries/Close.aspx?id=" + plain, "CloseEnquiry", "CustomerWasAnswered", "2", "EnquiryResponse", "All done", "MonitoredBy", "1", "AssignedTo", "0");
+            _site.Submit("Enquiries/Close.aspx?id=" + plain, "CloseEnquiry", "CustomerWasAnswered", "2", "EnquiryResponse", "All done", "MonitoredBy", "1", "AssignedTo", "0");
             Assert.Equal("/Enquiries/View.aspx?id=" + plain, _site.Location);
             Assert.Equal("All done|By email|1", Database.Scalar("SELECT CONCAT(c.EnquiryResponse, '|', c.CustomerWasContactedBy, '|', c.DeadlineMet) FROM Enquiries e JOIN EnquiryClosures c ON c.Id = e.ClosureId WHERE e.Id = @p0", plain));
             Assert.Null(Database.Scalar("SELECT CommitmentClosureId FROM Enquiries WHERE Id = @p0", plain) as int?);
 
             var committed = CustomerAndWizardTests.CreateEnquiry(_site, "type=ffu", false, "To commit", "2020-01-01");
-            Submit("Enquiries/Close.aspx?id=" + committed, "CloseEnquiry", "CustomerWasAnswered", "0", "EnquiryResponse", "Will do", "CloseWithCommitment", "on",
+            _site.Submit("Enquiries/Close.aspx?id=" + committed, "CloseEnquiry", "CustomerWasAnswered", "0", "EnquiryResponse", "Will do", "CloseWithCommitment", "on",
                 "MonitoredBy", "1", "AssignedTo", "1", "Deadline", "2031-05-06");
             Assert.Equal("0|2031-05-06 00:00:00|0", Database.Scalar("SELECT CONCAT(c.DeadlineMet, '|', m.Deadline, '|', m.Completed) FROM Enquiries e JOIN EnquiryClosures c ON c.Id = e.ClosureId JOIN EnquiryCommitmentClosures m ON m.Id = e.CommitmentClosureId WHERE e.Id = @p0", committed));
             Assert.Contains("Commitment added by System Administrator", _site.Get("Enquiries/View.aspx?id=" + committed));
@@ -92,7 +86,7 @@ namespace CustomerContactSystem.Tests
             var id = CustomerAndWizardTests.CreateEnquiry(_site, "type=ffu", false, "To refer", "2031-01-01");
             var sameName = Database.Unique("same");
             var same = Database.AddUser(sameName, "pw", true);
-            Submit("Enquiries/Referrals/Create.aspx?id=" + id, "ReferEnquiry", "Referees", same.ToString());
+            _site.Submit("Enquiries/Referrals/Create.aspx?id=" + id, "ReferEnquiry", "Referees", same.ToString());
             Assert.Equal("/Enquiries/View.aspx?id=" + id, _site.Location);
             Assert.Equal(same, Database.Scalar("SELECT c.CurrentlyReferredToId FROM Enquiries e JOIN EnquiryCurrentReferrals c ON c.Id = e.CurrentReferralId WHERE e.Id = @p0", id));
 
@@ -100,9 +94,9 @@ namespace CustomerContactSystem.Tests
             var department = AddDepartmentWithGeneralCategory(out category);
             var other = Database.AddUser(Database.Unique("other"), "pw", true);
             Database.Scalar("UPDATE Users SET DepartmentId = @p0 WHERE Id = @p1", department, other);
-            Submit("Enquiries/Referrals/Create.aspx?id=" + id, "ReferEnquiry", "Referees", other.ToString());
+            _site.Submit("Enquiries/Referrals/Create.aspx?id=" + id, "ReferEnquiry", "Referees", other.ToString());
             Assert.Equal("/Enquiries/Referrals/CreateNewDepartment.aspx?id=" + id + "&dept=" + department, _site.Location);
-            Submit("Enquiries/Referrals/CreateNewDepartment.aspx?id=" + id + "&dept=" + department, "UpdateEnquiry", "Categories", category.ToString());
+            _site.Submit("Enquiries/Referrals/CreateNewDepartment.aspx?id=" + id + "&dept=" + department, "UpdateEnquiry", "Categories", category.ToString());
             Assert.Equal(category, Database.Scalar("SELECT CategoryId FROM Enquiries WHERE Id = @p0", id));
             Assert.Equal(2L, Database.Scalar("SELECT COUNT(*) FROM EnquiryReferrals WHERE EnquiryId = @p0", id));
             Assert.Equal(department, Database.Scalar("SELECT c.CurrentlyReferredToDepartmentId FROM Enquiries e JOIN EnquiryCurrentReferrals c ON c.Id = e.CurrentReferralId WHERE e.Id = @p0", id));
@@ -112,9 +106,9 @@ namespace CustomerContactSystem.Tests
         public void Delete_IsSoft_NeedsAReason_AndTheEnquiryLeavesTheSearch()
         {
             var id = CustomerAndWizardTests.CreateEnquiry(_site, "type=ffu", false, "To delete", "2031-01-01");
-            Submit("Enquiries/Delete.aspx?id=" + id + "&from=search&st=1", "DeleteEnquiry", "ReasonForDeletion", "", "DuplicateEnquiryId", "");
+            _site.Submit("Enquiries/Delete.aspx?id=" + id + "&from=search&st=1", "DeleteEnquiry", "ReasonForDeletion", "", "DuplicateEnquiryId", "");
             Assert.Contains("Reason for deletion is required!", _site.Html);
-            Submit("Enquiries/Delete.aspx?id=" + id + "&from=search&st=1", "DeleteEnquiry", "ReasonForDeletion", "Logged twice", "DuplicateEnquiryId", "7");
+            _site.Submit("Enquiries/Delete.aspx?id=" + id + "&from=search&st=1", "DeleteEnquiry", "ReasonForDeletion", "Logged twice", "DuplicateEnquiryId", "7");
             Assert.Equal("/Enquiries/Search.aspx?st=1", _site.Location);
 
             Assert.Equal("Logged twice|7", Database.Scalar("SELECT CONCAT(d.ReasonForDeletion, '|', d.DuplicateOfEnquiryId) FROM Enquiries e JOIN EnquiryDeletions d ON d.Id = e.DeletionId WHERE e.Id = @p0", id));

@@ -19,13 +19,6 @@ namespace CustomerContactSystem.Tests
             _id = CustomerAndWizardTests.CreateEnquiry(_site, "customer=" + _customer + "&type=ffu", false, "Detail tests", "2031-01-01");
         }
 
-        private string Submit(string page, string button, params string[] fields)
-        {
-            _site.Get(page);
-            _site.PostBack(page, button, fields);
-            return _site.Location;
-        }
-
         private object Sql(string sql)
         {
             return Database.Scalar(sql, _id);
@@ -36,15 +29,15 @@ namespace CustomerContactSystem.Tests
         {
             var otherName = Database.Unique("told");
             var other = Database.AddUser(otherName, "pw", true);
-            Assert.Equal("/Enquiries/View.aspx?id=" + _id, Submit("Enquiries/Comments/Create.aspx?id=" + _id, "SubmitComment",
+            Assert.Equal("/Enquiries/View.aspx?id=" + _id, _site.Submit("Enquiries/Comments/Create.aspx?id=" + _id, "SubmitComment",
                 "CommentDetail", "First look", "NotifySubmitter", "on", "OtherUsers", other.ToString()));
             var comment = Sql("SELECT Id FROM EnquiryComments WHERE EnquiryId = @p0");
             Assert.Equal(2L, Sql("SELECT COUNT(*) FROM EnquiryEmails WHERE EnquiryId = @p0 AND Subject = 'Comment added to Enquiry'"));
             Assert.Contains("/Enquiries/Comments/Edit.aspx?id=" + _id + "&commentid=" + comment, _site.Get("Enquiries/View.aspx?id=" + _id));
 
-            Submit("Enquiries/Comments/Edit.aspx?id=" + _id + "&commentid=" + comment, "SubmitComment", "CommentDetail", "Second look");
+            _site.Submit("Enquiries/Comments/Edit.aspx?id=" + _id + "&commentid=" + comment, "SubmitComment", "CommentDetail", "Second look");
             Assert.Equal("Second look", Sql("SELECT Comment FROM EnquiryComments WHERE EnquiryId = @p0"));
-            Submit("Enquiries/Comments/Delete.aspx?id=" + _id + "&commentid=" + comment, "SubmitDeletion");
+            _site.Submit("Enquiries/Comments/Delete.aspx?id=" + _id + "&commentid=" + comment, "SubmitDeletion");
             Assert.Equal(0L, Sql("SELECT COUNT(*) FROM EnquiryComments WHERE EnquiryId = @p0"));
             var view = _site.Get("Enquiries/View.aspx?id=" + _id);
             Assert.Contains("Comment updated by System Administrator", view);
@@ -55,23 +48,23 @@ namespace CustomerContactSystem.Tests
         public void Documents_UploadOpenReplaceAndDelete_KeepTheFileInStep_AndRefuseADisallowedType()
         {
             _site.Upload = Tuple.Create("DocumentFile", "virus.exe", new byte[] { 1, 2 });
-            Submit("Enquiries/Documents/Create.aspx?id=" + _id, "SubmitDocument", "DocumentName", "Bad", "DocumentDescription", "");
+            _site.Submit("Enquiries/Documents/Create.aspx?id=" + _id, "SubmitDocument", "DocumentName", "Bad", "DocumentDescription", "");
             Assert.Null(_site.Location);
             Assert.Equal(0L, Sql("SELECT COUNT(*) FROM EnquiryDocuments WHERE EnquiryId = @p0"));
 
             _site.Upload = Tuple.Create("DocumentFile", "C:\\photos\\note.txt", Encoding.ASCII.GetBytes("first version"));
-            Assert.Equal("/Enquiries/View.aspx?id=" + _id, Submit("Enquiries/Documents/Create.aspx?id=" + _id, "SubmitDocument", "DocumentName", "Note", "DocumentDescription", "A note"));
+            Assert.Equal("/Enquiries/View.aspx?id=" + _id, _site.Submit("Enquiries/Documents/Create.aspx?id=" + _id, "SubmitDocument", "DocumentName", "Note", "DocumentDescription", "A note"));
             var document = Sql("SELECT Id FROM EnquiryDocuments WHERE EnquiryId = @p0");
             var link = Regex.Match(_site.Get("Enquiries/View.aspx?id=" + _id), "href=\"/(Docs/[^\"]+\\.txt)\">Note</a>").Groups[1].Value;
             Assert.Equal("first version", _site.Get(Uri.UnescapeDataString(link)));
 
             _site.Upload = Tuple.Create("DocumentFile", "note.pdf", Encoding.ASCII.GetBytes("second version"));
-            Submit("Enquiries/Documents/Edit.aspx?id=" + _id + "&documentid=" + document, "SubmitDocument", "DocumentName", "Note v2", "DocumentDescription", "Replaced");
+            _site.Submit("Enquiries/Documents/Edit.aspx?id=" + _id + "&documentid=" + document, "SubmitDocument", "DocumentName", "Note v2", "DocumentDescription", "Replaced");
             Assert.Equal("Note v2|pdf", Sql("SELECT CONCAT(DocumentName, '|', DocumentType) FROM EnquiryDocuments WHERE EnquiryId = @p0"));
             var pdfLink = Regex.Match(_site.Get("Enquiries/View.aspx?id=" + _id), "href=\"/(Docs/[^\"]+\\.pdf)\">Note v2</a>").Groups[1].Value;
             Assert.Equal("second version", _site.Get(Uri.UnescapeDataString(pdfLink)));
 
-            Submit("Enquiries/Documents/Delete.aspx?id=" + _id + "&documentid=" + document, "SubmitDeletion");
+            _site.Submit("Enquiries/Documents/Delete.aspx?id=" + _id + "&documentid=" + document, "SubmitDeletion");
             Assert.Equal(0L, Sql("SELECT COUNT(*) FROM EnquiryDocuments WHERE EnquiryId = @p0"));
             _site.Get(Uri.UnescapeDataString(pdfLink));
             Assert.Equal(404, (int)_site.Last.StatusCode);
@@ -80,9 +73,9 @@ namespace CustomerContactSystem.Tests
         [Fact]
         public void Avoidable_NeedsAReason_ThenIsStored()
         {
-            Submit("Enquiries/Avoidables/Create.aspx?id=" + _id, "SubmitAvoidable", "AvoidableReason", "  ");
+            _site.Submit("Enquiries/Avoidables/Create.aspx?id=" + _id, "SubmitAvoidable", "AvoidableReason", "  ");
             Assert.Equal("Please enter a reason for the enquiry being avoidable!", _site.Text("SubmitAvoidableResultMessage"));
-            Submit("Enquiries/Avoidables/Create.aspx?id=" + _id, "SubmitAvoidable", "AvoidableReason", "Website was unclear");
+            _site.Submit("Enquiries/Avoidables/Create.aspx?id=" + _id, "SubmitAvoidable", "AvoidableReason", "Website was unclear");
             Assert.Contains("<li>Website was unclear</li>", _site.Get("Enquiries/View.aspx?id=" + _id));
         }
 
@@ -96,12 +89,12 @@ namespace CustomerContactSystem.Tests
             _site.Get("Enquiries/Customers/Change.aspx?id=" + _id + "&changeto=" + other);
             Assert.Equal(other, Sql("SELECT CustomerId FROM Enquiries WHERE Id = @p0"));
 
-            var created = Submit("Customers/Create.aspx?id=" + _id, "CreateNewCustomer", "FirstName", "Fay", "SecondName", surname, "Address1", "6 Mill Lane");
+            var created = _site.Submit("Customers/Create.aspx?id=" + _id, "CreateNewCustomer", "FirstName", "Fay", "SecondName", surname, "Address1", "6 Mill Lane");
             _site.Get(created.TrimStart('/'));
             Assert.Equal("Fay", Sql("SELECT c.FirstName FROM Enquiries e JOIN Customers c ON c.Id = e.CustomerId WHERE e.Id = @p0"));
             Assert.Contains("Customer changed from Eve " + surname, _site.Get("Enquiries/View.aspx?id=" + _id));
 
-            Submit("Enquiries/Customers/Email.aspx?id=" + _id, "SubmitEmail", "EmailFrom", "enquiries@ccs.example", "EmailTo", "fay@ccs.example", "EmailSubject", "Your enquiry", "EmailContent", "Hello\nFay");
+            _site.Submit("Enquiries/Customers/Email.aspx?id=" + _id, "SubmitEmail", "EmailFrom", "enquiries@ccs.example", "EmailTo", "fay@ccs.example", "EmailSubject", "Your enquiry", "EmailContent", "Hello\nFay");
             Assert.Equal("Hello<br />Fay", Sql("SELECT EmailBody FROM EnquiryEmails WHERE EnquiryId = @p0 AND SentTo = 'fay@ccs.example' AND HasBeenSent = 0"));
 
             var fay = Sql("SELECT CustomerId FROM Enquiries WHERE Id = @p0");
@@ -110,7 +103,7 @@ namespace CustomerContactSystem.Tests
             Assert.Equal("CustomerEnquiries.xls", _site.Last.Content.Headers.ContentDisposition.FileName);
             Assert.Contains("Fay " + surname + ", 6 Mill Lane:Detail tests", _site.Html);
 
-            Submit("Enquiries/SetAsAnon.aspx?id=" + _id, "SubmitSetAsAnon");
+            _site.Submit("Enquiries/SetAsAnon.aspx?id=" + _id, "SubmitSetAsAnon");
             Assert.IsType<DBNull>(Sql("SELECT CustomerId FROM Enquiries WHERE Id = @p0"));
             Assert.Contains("removed and Set as anonymous by System Administrator", _site.Get("Enquiries/View.aspx?id=" + _id));
         }

@@ -47,6 +47,14 @@ namespace CustomerContactSystem.Tests
             return Read(_http.PostAsync(Root + path, multipart).Result);
         }
 
+        /// <summary>Gets the page, posts it back with the button and fields, and returns where it redirected to.</summary>
+        public string Submit(string page, string button, params string[] fields)
+        {
+            Get(page);
+            PostBack(page, button, fields);
+            return Location;
+        }
+
         public void LogIn(string username, string password)
         {
             Get("Login.aspx");
