@@ -60,6 +60,8 @@ namespace CustomerContactSystem.Tests
             var id = Database.AddUser(username, "remember1", true);
             var site = new SiteClient();
             site.Get("GetLogin.aspx");
+            site.PostBack("GetLogin.aspx", "RetrieveLogin");
+            Assert.Equal("Your details could not be found. Please contact IT Support!", site.Text("ErrorMsg"));
             site.PostBack("GetLogin.aspx", null, "__EVENTTARGET", SiteClient.Prefix + "DepartmentList", "DepartmentList", "1");
             Assert.Contains("<option value=\"" + id + "\">" + username + "</option>", site.Html);
 

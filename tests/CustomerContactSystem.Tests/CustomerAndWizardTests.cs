@@ -76,6 +76,9 @@ namespace CustomerContactSystem.Tests
             Assert.Equal("/Enquiries/Create4.aspx?id=" + id + "&type=ffu", _site.Location);
             var page = "Enquiries/Create4.aspx?id=" + id + "&type=ffu";
             _site.Get(page);
+            _site.PostBack(page, "FinishCreateEnquiry", "Categories", "1", "Referees", "0");
+            Assert.Equal("Referred to is required!", _site.Text("FinishCreateResult"));
+            Assert.Equal(0L, Database.Scalar("SELECT COUNT(*) FROM EnquiryReferrals WHERE EnquiryId = @p0", id));
             _site.PostBack(page, "FinishCreateEnquiry", "Categories", "1", "Referees", referee.ToString());
             Assert.Equal("/Enquiries/Create5.aspx?id=" + id, _site.Location);
 
@@ -99,13 +102,16 @@ namespace CustomerContactSystem.Tests
             var id = CreateEnquiry(_site, "type=fpoc", false, "Bin not emptied", null);
             var page = "Enquiries/Create4.aspx?id=" + id + "&type=fpoc";
             _site.Get(page);
+            _site.PostBack(page, "FinishCreateEnquiry", "Categories", "0", "CustomerWasAnswered", "1", "EnquiryResponse", "Collected today");
+            Assert.Equal("Category is required!", _site.Text("FinishCreateResult"));
+            Assert.Equal("1|1", Database.Scalar("SELECT CONCAT(CategoryId, '|', ClosureId IS NULL) FROM Enquiries WHERE Id = @p0", id));
             _site.PostBack(page, "FinishCreateEnquiry", "Categories", "1", "CustomerWasAnswered", "1", "EnquiryResponse", "Collected today");
             Assert.Equal("/Enquiries/Create5.aspx?id=" + id, _site.Location);
             Assert.Equal("Collected today|By telephone|1", Database.Scalar("SELECT CONCAT(c.EnquiryResponse, '|', c.CustomerWasContactedBy, '|', c.CustomerWasContacted) FROM Enquiries e JOIN EnquiryClosures c ON c.Id = e.ClosureId WHERE e.Id = @p0", id));
 
             var view = _site.Get("Enquiries/View.aspx?id=" + id);
             Assert.Contains("<td>Anonymous</td>", view);
-            Assert.Contains("Collected today", view);
+            Assert.Contains("Collected today (customer contacted: By telephone)", view);
             Assert.Contains("Closed by System Administrator", view);
         }
 

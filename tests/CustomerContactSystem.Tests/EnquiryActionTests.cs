@@ -44,6 +44,11 @@ namespace CustomerContactSystem.Tests
             mine.Get("Enquiries/Search.aspx?ert=" + referee);
             Assert.Contains("View.aspx?id=" + id + "\"", mine.Html);
             Assert.DoesNotContain("No Enquiries Found!", mine.Html);
+
+            Database.Scalar("INSERT INTO Enquiries (DateOfEnquiry, ClassificationId, CategoryId, SourceId, SubmittedById, SubmittedByDepartmentId, SubmittedByGroupId, EnquiryDetail, Deadline, CurrentStatus) " +
+                "SELECT NOW(), 1, 1, 1, @p0, 1, 1, 'Paging', NOW(), 'Open' FROM seq_1_to_21", referee);
+            _site.Get("Enquiries/Search.aspx?lu=" + referee);
+            Assert.Contains("Page 1 of 2 (21 enquiries)", _site.Html);
         }
 
         [Fact]

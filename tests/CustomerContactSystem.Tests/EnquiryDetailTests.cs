@@ -30,12 +30,14 @@ namespace CustomerContactSystem.Tests
             var otherName = Database.Unique("told");
             var other = Database.AddUser(otherName, "pw", true);
             Assert.Equal("/Enquiries/View.aspx?id=" + _id, _site.Submit("Enquiries/Comments/Create.aspx?id=" + _id, "SubmitComment",
-                "CommentDetail", "First look", "NotifySubmitter", "on", "OtherUsers", other.ToString()));
+                "CommentDetail", "First\nlook", "NotifySubmitter", "on", "OtherUsers", other.ToString()));
             var comment = Sql("SELECT Id FROM EnquiryComments WHERE EnquiryId = @p0");
-            Assert.Equal(2L, Sql("SELECT COUNT(*) FROM EnquiryEmails WHERE EnquiryId = @p0 AND Subject = 'Comment added to Enquiry'"));
+            Assert.Equal(2L, Sql("SELECT COUNT(*) FROM EnquiryEmails WHERE EnquiryId = @p0 AND Subject = 'Comment added to Enquiry' AND EmailBody LIKE '%<strong>Comment:</strong>First<br />look</p>%'"));
             Assert.Contains("/Enquiries/Comments/Edit.aspx?id=" + _id + "&commentid=" + comment, _site.Get("Enquiries/View.aspx?id=" + _id));
 
-            _site.Submit("Enquiries/Comments/Edit.aspx?id=" + _id + "&commentid=" + comment, "SubmitComment", "CommentDetail", "Second look");
+            var edit = "Enquiries/Comments/Edit.aspx?id=" + _id + "&commentid=" + comment;
+            Assert.Contains(">\r\nFirst\nlook</textarea>", _site.Get(edit));
+            _site.PostBack(edit, "SubmitComment", "CommentDetail", "Second look");
             Assert.Equal("Second look", Sql("SELECT Comment FROM EnquiryComments WHERE EnquiryId = @p0"));
             _site.Submit("Enquiries/Comments/Delete.aspx?id=" + _id + "&commentid=" + comment, "SubmitDeletion");
             Assert.Equal(0L, Sql("SELECT COUNT(*) FROM EnquiryComments WHERE EnquiryId = @p0"));
@@ -50,6 +52,7 @@ namespace CustomerContactSystem.Tests
             _site.Upload = Tuple.Create("DocumentFile", "virus.exe", new byte[] { 1, 2 });
             _site.Submit("Enquiries/Documents/Create.aspx?id=" + _id, "SubmitDocument", "DocumentName", "Bad", "DocumentDescription", "");
             Assert.Null(_site.Location);
+            Assert.Equal("This file type is not allowed!", _site.Text("SubmitDocumentResultMessage"));
             Assert.Equal(0L, Sql("SELECT COUNT(*) FROM EnquiryDocuments WHERE EnquiryId = @p0"));
 
             _site.Upload = Tuple.Create("DocumentFile", "C:\\photos\\note.txt", Encoding.ASCII.GetBytes("first version"));
@@ -57,6 +60,9 @@ namespace CustomerContactSystem.Tests
             var document = Sql("SELECT Id FROM EnquiryDocuments WHERE EnquiryId = @p0");
             var link = Regex.Match(_site.Get("Enquiries/View.aspx?id=" + _id), "href=\"/(Docs/[^\"]+\\.txt)\">Note</a>").Groups[1].Value;
             Assert.Equal("first version", _site.Get(Uri.UnescapeDataString(link)));
+            _site.Upload = Tuple.Create("DocumentFile", "virus.exe", new byte[] { 1, 2 });
+            _site.Submit("Enquiries/Documents/Edit.aspx?id=" + _id + "&documentid=" + document, "SubmitDocument", "DocumentName", "Note", "DocumentDescription", "A note");
+            Assert.Equal("This file type is not allowed!", _site.Text("SubmitDocumentResultMessage"));
 
             _site.Upload = Tuple.Create("DocumentFile", "note.pdf", Encoding.ASCII.GetBytes("second version"));
             _site.Submit("Enquiries/Documents/Edit.aspx?id=" + _id + "&documentid=" + document, "SubmitDocument", "DocumentName", "Note v2", "DocumentDescription", "Replaced");
@@ -64,8 +70,10 @@ namespace CustomerContactSystem.Tests
             var pdfLink = Regex.Match(_site.Get("Enquiries/View.aspx?id=" + _id), "href=\"/(Docs/[^\"]+\\.pdf)\">Note v2</a>").Groups[1].Value;
             Assert.Equal("second version", _site.Get(Uri.UnescapeDataString(pdfLink)));
 
+            Sql("UPDATE EnquiryDocuments SET DateAdded = DateAdded - INTERVAL 1 DAY WHERE EnquiryId = @p0");
             _site.Submit("Enquiries/Documents/Delete.aspx?id=" + _id + "&documentid=" + document, "SubmitDeletion");
             Assert.Equal(0L, Sql("SELECT COUNT(*) FROM EnquiryDocuments WHERE EnquiryId = @p0"));
+            Assert.Equal(1L, Sql("SELECT COUNT(*) FROM EnquiryHistory WHERE EnquiryId = @p0 AND EventDetail LIKE 'Document, Note v2, deleted by%' AND EventDate > NOW() - INTERVAL 1 HOUR"));
             _site.Get(Uri.UnescapeDataString(pdfLink));
             Assert.Equal(404, (int)_site.Last.StatusCode);
         }
@@ -103,7 +111,8 @@ namespace CustomerContactSystem.Tests
             Assert.Equal("CustomerEnquiries.xls", _site.Last.Content.Headers.ContentDisposition.FileName);
             Assert.Contains("Fay " + surname + ", 6 Mill Lane:Detail tests", _site.Html);
 
-            _site.Submit("Enquiries/SetAsAnon.aspx?id=" + _id, "SubmitSetAsAnon");
+            Assert.Contains("CancelSetAsAnonLink\" href=\"View.aspx?id=" + _id + "\"", _site.Get("Enquiries/SetAsAnon.aspx?id=" + _id));
+            _site.PostBack("Enquiries/SetAsAnon.aspx?id=" + _id, "SubmitSetAsAnon");
             Assert.IsType<DBNull>(Sql("SELECT CustomerId FROM Enquiries WHERE Id = @p0"));
             Assert.Contains("removed and Set as anonymous by System Administrator", _site.Get("Enquiries/View.aspx?id=" + _id));
         }

@@ -42,7 +42,7 @@ namespace CustomerContactSystem.Tests
         }
 
         [Fact]
-        public void AddComment_CompletingCommitmentMarksItAndQueuesClosed_AndNotifiesSubmitterAndOtherUser()
+        public void AddComment_CompletingCommitmentMarksItAndQueuesClosedOnlyWhenLinked_AndNotifiesSubmitterAndOtherUser()
         {
             var enquiry = Linked();
             enquiry.AddCommitment("staff", new EnquiryCommitmentClosure(), DateTime.Now.AddMinutes(-5));
@@ -52,6 +52,12 @@ namespace CustomerContactSystem.Tests
             Assert.Equal(new[] { "M", "C" }, Statuses(enquiry));
             Assert.Contains("Comment added by Staff Member completing Commitment", enquiry.History.Select(h => h.EventDetail));
             Assert.Equal(new[] { "other@ccs.example", "staff@ccs.example" }, enquiry.Emails.Select(e => e.SentTo).OrderBy(t => t).ToArray());
+
+            var unlinked = new Enquiry();
+            unlinked.AddCommitment("staff", new EnquiryCommitmentClosure(), DateTime.Now);
+            unlinked.AddComment(Staff, "Done", false, true, false, null, "");
+            Assert.True(unlinked.CommitmentClosure.Completed);
+            Assert.Empty(unlinked.FixYourStreetStatusUpdates);
         }
 
         [Fact]

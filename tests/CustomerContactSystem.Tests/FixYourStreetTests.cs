@@ -72,10 +72,13 @@ namespace CustomerContactSystem.Tests
             var id = Database.Scalar("SELECT Id FROM Enquiries WHERE FixYourStreetId = @p0", incident);
             Assert.Equal("O", Database.Scalar("SELECT Status FROM EnquiryFixYourStreetStatusUpdates WHERE EnquiryId = @p0 AND StatusSent = 0", id));
             Assert.Equal(1, Database.Scalar("SELECT ReferredToId FROM EnquiryReferrals WHERE EnquiryId = @p0", id));
+            Assert.Equal("1|1", Database.Scalar("SELECT CONCAT(f.FirstReferredToId, '|', c.CurrentlyReferredToId) FROM Enquiries e JOIN EnquiryFirstReferrals f ON f.Id = e.FirstReferralId " +
+                "JOIN EnquiryCurrentReferrals c ON c.Id = e.CurrentReferralId WHERE e.Id = @p0", id));
 
             Call("ImportNewFixYourStreetComments");
             Call("ImportNewFixYourStreetComments");
             Assert.Equal(1L, Database.Scalar("SELECT COUNT(*) FROM EnquiryComments WHERE EnquiryId = @p0 AND FixYourStreetCommentId = @p1 AND Comment LIKE '%Resident says%'", id, incident));
+            Assert.Equal(1L, Database.Scalar("SELECT COUNT(*) FROM EnquiryEmails WHERE EnquiryId = @p0 AND Subject = 'Comment added to Enquiry' AND SentTo = (SELECT Email FROM Users WHERE Id = 1)", id));
         }
 
         [Fact]
@@ -91,10 +94,10 @@ namespace CustomerContactSystem.Tests
 
             _site.LogIn("admin", "admin");
             _site.Get("Enquiries/Comments/Create.aspx?id=" + id);
-            _site.PostBack("Enquiries/Comments/Create.aspx?id=" + id, "SubmitComment", "CommentDetail", "Crew booked", "SendToFixYourStreet", "on");
+            _site.PostBack("Enquiries/Comments/Create.aspx?id=" + id, "SubmitComment", "CommentDetail", "Crew booked & cones out", "SendToFixYourStreet", "on");
             Call("ExportPendingComments");
             var sent = Convert.ToInt32(Database.Scalar("SELECT FixYourStreetCommentId FROM EnquiryComments WHERE EnquiryId = @p0 AND SentToFixYourStreet = 1", id));
-            Assert.Matches("\"id\": " + sent + ",\\s*\"incident_id\": " + incident + ",\\s*\"comment_author\": \"Example County Council Agent\",\\s*\"comment_description\": \"Crew\\+booked\"", File.ReadAllText(StandInData));
+            Assert.Matches("\"id\": " + sent + ",\\s*\"incident_id\": " + incident + ",\\s*\"comment_author\": \"Example County Council Agent\",\\s*\"comment_description\": \"Crew booked & cones out\"", File.ReadAllText(StandInData));
 
             Call("ExportPendingStatusUpdates");
             Assert.Equal(0L, Database.Scalar("SELECT COUNT(*) FROM EnquiryFixYourStreetStatusUpdates WHERE EnquiryId = @p0 AND StatusSent = 0", id));

@@ -119,6 +119,9 @@ namespace CustomerContactSystem.WebForms.Enquiries
             // The category chosen on the form replaces the one stored, whichever path is taken.
             var category = EnquiryCategoryRepository.LoadReference(int.Parse(Categories.SelectedItem.Value));
             _enquiry.Category = category;
+            // A category left at --Select-- (id 0) fails the enquiry's own rules, and nothing is saved.
+            if(!IsValidObject(_enquiry, FinishCreateResult))
+                return;
 
             EnquiryClosure closure = null;
             EnquiryReferral referral = null;
@@ -129,6 +132,13 @@ namespace CustomerContactSystem.WebForms.Enquiries
             {
                 var enquiryUrl = ConfigSettings.SiteRoot + "Enquiries/View.aspx?id=" + _enquiry.Id;
                 var referee = UserRepository.GetById(int.Parse(Referees.SelectedItem.Value));
+                // With no colleague chosen there is nobody to refer to, so the referral's own rules
+                // say what is missing.
+                if(null == referee)
+                {
+                    IsValidObject(new EnquiryReferral {Enquiry = _enquiry, DateReferred = DateTime.Now}, FinishCreateResult);
+                    return;
+                }
                 // Refer builds the referral. The first and current referral records are both set
                 // to the same referee, because this is the enquiry's first referral.
                 referral = _enquiry.Refer(LoggedUser, referee, enquiryUrl);

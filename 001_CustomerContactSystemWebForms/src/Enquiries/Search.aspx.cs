@@ -281,7 +281,7 @@ namespace CustomerContactSystem.WebForms.Enquiries
                 this.NextLink.NavigateUrl = "~/Enquiries/Search.aspx?" + GetQueryString(true) + "&page=" + nextPage;
                 this.LastLink.NavigateUrl = "~/Enquiries/Search.aspx?" + GetQueryString(true) + "&page=" + numberPages;
                 
-                this.PagingInfo.Text = "Page " + this.CurrentPage + " of " + numberPages + " (" + totalRecords + " customers)";
+                this.PagingInfo.Text = "Page " + this.CurrentPage + " of " + numberPages + " (" + totalRecords + " enquiries)";
             }
         }
 

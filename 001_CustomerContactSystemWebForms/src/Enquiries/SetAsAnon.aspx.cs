@@ -13,6 +13,7 @@ namespace CustomerContactSystem.WebForms.Enquiries
             
             EnquiryIdCaption.Text = Request.QueryString["id"];
             EnquiryIdCaption.NavigateUrl = "~/Enquiries/View.aspx?id=" + Request.QueryString["id"];
+            CancelSetAsAnonLink.NavigateUrl = "~/Enquiries/View.aspx?id=" + Request.QueryString["id"];
         }
 
         /// <summary>

@@ -36,7 +36,7 @@
         <tr><th>Fix Your Street id</th><td><%= Enquiry.FixYourStreetId %></td></tr>
         <tr><th>Media enquiry</th><td><%= Enquiry.IsMediaEnquiry.ToYesNo() %></td></tr>
         <tr><th>Confidential</th><td><%= Enquiry.IsConfidential.ToYesNo() %></td></tr>
-        <% if (Enquiry.Closure != null) { %><tr><th>Response</th><td><%= Enquiry.Closure.EnquiryResponse %></td></tr><% } %>
+        <% if (Enquiry.Closure != null) { %><tr><th>Response</th><td><%= Enquiry.Closure.EnquiryResponse %> (customer contacted: <%: Enquiry.Closure.CustomerWasContactedBy %>)</td></tr><% } %>
         <% if (Enquiry.CommitmentClosure != null) { %><tr><th>Commitment</th><td>Assigned to <%: Enquiry.CommitmentClosure.AssignedTo.DisplayName %>, monitored by <%: Enquiry.CommitmentClosure.MonitoredBy.DisplayName %>, deadline <%= Enquiry.CommitmentClosure.Deadline %>, completed <%= Enquiry.CommitmentClosure.Completed.ToYesNo() %></td></tr><% } %>
     </table>
     <h3>Comments</h3>

@@ -86,6 +86,18 @@ namespace CustomerContactSystem.WebForms.Services
                         if (categoryRefereeMatchUps.ContainsKey(fysCategoryId))
                             referee = categoryRefereeMatchUps[fysCategoryId];
                         enquiry.Refer(defaultSubmitter, referee, successUrl);
+                        enquiry.FirstReferral = new EnquiryFirstReferral
+                        {
+                            FirstReferredTo = referee,
+                            FirstReferredToDepartment = referee.Department,
+                            FirstReferredToGroup = referee.UserGroup
+                        };
+                        enquiry.CurrentReferral = new EnquiryCurrentReferral
+                        {
+                            CurrentlyReferredTo = referee,
+                            CurrentlyReferredToDepartment = referee.Department,
+                            CurrentlyReferredToGroup = referee.UserGroup
+                        };
                         repo.Update(enquiry);
                     }           
                 }
@@ -149,8 +161,8 @@ namespace CustomerContactSystem.WebForms.Services
                                         .List();
             foreach (var comment in pendingComments)
             {
-                var encodedComment= HttpUtility.UrlEncode(HttpUtility.HtmlDecode(comment.Comment));
-                comment.FixYourStreetCommentId = fysService.SubmitComment(comment.Enquiry.FixYourStreetId, authorName, encodedComment);
+                var decodedComment = HttpUtility.HtmlDecode(comment.Comment);
+                comment.FixYourStreetCommentId = fysService.SubmitComment(comment.Enquiry.FixYourStreetId, authorName, decodedComment);
                 commentRepo.Update(comment);
             }
         }

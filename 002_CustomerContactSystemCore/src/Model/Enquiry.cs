@@ -299,16 +299,17 @@ namespace CustomerContactSystem.Core.Model
                 {
                     CommitmentClosure.Completed = true;
                     commitmentAddition = " completing Commitment";
-                    // The "C" update is queued even when FixYourStreetId is 0, unlike the other
-                    // paths.
-                    _fixYourStreetStatusUpdates.Add(new EnquiryFixYourStreetStatusUpdate
-                                                        {
-                                                            DateCreated = DateTime.Now,
-                                                            Enquiry = this,
-                                                            FixYourStreetId = FixYourStreetId,
-                                                            Status = "C",
-                                                            StatusSent = false
-                                                        });
+                    if (FixYourStreetId > 0)
+                    {
+                        _fixYourStreetStatusUpdates.Add(new EnquiryFixYourStreetStatusUpdate
+                                                            {
+                                                                DateCreated = DateTime.Now,
+                                                                Enquiry = this,
+                                                                FixYourStreetId = FixYourStreetId,
+                                                                Status = "C",
+                                                                StatusSent = false
+                                                            });
+                    }
 
                 }
             }
@@ -458,7 +459,7 @@ namespace CustomerContactSystem.Core.Model
             _history.Add(new EnquiryHistory
                              {
                                  Enquiry = this,
-                                 EventDate = document.DateAdded,
+                                 EventDate = DateTime.Now,
                                  EventDetail = "Document, " + document.DocumentName + ", deleted by " + username
                              });
         }

@@ -62,7 +62,9 @@ namespace CustomerContactSystem.WebForms.Enquiries.Comments
                 return;
             }
 
-            CommentDetail.Text = comment.Comment;
+            // Stored comments use "<br />" for line breaks; they are shown with line breaks and
+            // UpdateComment turns them back into "<br />".
+            CommentDetail.Text = comment.Comment.Replace("<br />", "\n");
         }
 
         protected void SubmitCommentClick(object sender, EventArgs e)

@@ -105,7 +105,13 @@ namespace CustomerContactSystem.WebForms.Enquiries.Documents
 
 
             string[] allowedExtensions = ConfigSettings.AllowedFileExtensions.Split(',');
-            return allowedExtensions.Any(allowedExtension => allowedExtension == fileExtension);
+            if (allowedExtensions.Any(allowedExtension => allowedExtension == fileExtension))
+            {
+                return true;
+            }
+
+            SubmitDocumentResultMessage.Text = "This file type is not allowed!";
+            return false;
         }
 
         //gets the file posted filename

@@ -96,7 +96,13 @@ namespace CustomerContactSystem.WebForms.Enquiries.Documents
 
                 string[] allowedExtensions = ConfigSettings.AllowedFileExtensions.Split(new[]{','});
 
-                return allowedExtensions.Any(allowedExtension => allowedExtension == fileExtension);
+                if(allowedExtensions.Any(allowedExtension => allowedExtension == fileExtension))
+                {
+                    return true;
+                }
+
+                SubmitDocumentResultMessage.Text = "This file type is not allowed!";
+                return false;
             }
 
             return true;
