@@ -32,8 +32,8 @@ namespace CustomerContactSystem.Core.Model
                                      Subject = "Comment added to Enquiry",
                                      EmailBody = "<p>A comment has been added by " + WebUtility.HtmlEncode(addedBy) + " to an enquiry you submitted or are involved in.</p>",
                                  };
-            newMessage.EmailBody += "<p><strong>Enquiry:</strong>" + WebUtility.HtmlEncode(enquiryDetail).Replace("&lt;br /&gt;", "<br />") + "</p>";
-            newMessage.EmailBody += "<p><strong>Comment:</strong>" + WebUtility.HtmlEncode(commentDetail).Replace("&lt;br /&gt;", "<br />") + "</p>";
+            newMessage.EmailBody += "<p><strong>Enquiry:</strong>" + HtmlEncodeKeepingLineBreaks(enquiryDetail) + "</p>";
+            newMessage.EmailBody += "<p><strong>Comment:</strong>" + HtmlEncodeKeepingLineBreaks(commentDetail) + "</p>";
             newMessage.EmailBody += "<p><a href=\"" + WebUtility.HtmlEncode(enquiryViewUrl) + "\">View Enquiry</a></p>";
 
             return newMessage;
@@ -51,7 +51,7 @@ namespace CustomerContactSystem.Core.Model
                 Subject = "Document added to Enquiry",
                 EmailBody = "<p>A document has been added by " + WebUtility.HtmlEncode(addedBy) + " to an enquiry you submitted or are involved in.</p>",
             };
-            newMessage.EmailBody += "<p><strong>Enquiry:</strong>" + WebUtility.HtmlEncode(enquiryDetail).Replace("&lt;br /&gt;", "<br />") + "</p>";
+            newMessage.EmailBody += "<p><strong>Enquiry:</strong>" + HtmlEncodeKeepingLineBreaks(enquiryDetail) + "</p>";
             newMessage.EmailBody += "<p><strong>Document:</strong> <a href=\"" + WebUtility.HtmlEncode(documentUrl) + "\">View</a></p>";
             newMessage.EmailBody += "<p><a href=\"" + WebUtility.HtmlEncode(enquiryViewUrl) + "\">View Enquiry</a></p>";
 
@@ -72,11 +72,20 @@ namespace CustomerContactSystem.Core.Model
                                      EmailBody = "<p>You have been referred an enquiry by " + WebUtility.HtmlEncode(referredBy) + ". The details are as follows:-.</p>",
                                  };
             newMessage.EmailBody += "<p><strong>Customer:</strong>" + WebUtility.HtmlEncode(customer) + "</p>";
-            newMessage.EmailBody += "<p><strong>Detail:</strong>" + WebUtility.HtmlEncode(enquiryDetail).Replace("&lt;br /&gt;", "<br />") + "</p>";
+            newMessage.EmailBody += "<p><strong>Detail:</strong>" + HtmlEncodeKeepingLineBreaks(enquiryDetail) + "</p>";
             newMessage.EmailBody += "<p><strong>Deadline:</strong>" + deadline.ToShortDateString() + "</p>";
             newMessage.EmailBody += "<p><a href=\"" + WebUtility.HtmlEncode(enquiryViewUrl) + "\">View Enquiry</a></p>";
 
             return newMessage;
+        }
+
+        /// <summary>
+        /// Details and comments are stored with "<br />" for line breaks; everything else in them
+        /// is encoded.
+        /// </summary>
+        private static string HtmlEncodeKeepingLineBreaks(string text)
+        {
+            return WebUtility.HtmlEncode(text).Replace("&lt;br /&gt;", "<br />");
         }
 
         public virtual BaseEmail ToEmail()
