@@ -1,6 +1,7 @@
 # Sourced by run/start.sh and run/test.sh: installs what is missing from Debian, starts MariaDB (creating and
 # seeding the database when it is missing), builds, and starts the mail and Fix Your Street stand-ins and the
-# site at http://127.0.0.1:8080/ behind nginx. Logs, received mail and the stand-in's data go under /tmp/ccs.
+# site at http://127.0.0.1:8080/ behind nginx. Logs, received mail and the stand-in's data go under /tmp/ccs; the
+# stand-in's data, like the database, is made at the first start and kept from one start to the next.
 ROOT=$(cd "$(dirname "${BASH_SOURCE[0]}")/.." && pwd)
 SITE=$ROOT/001_CustomerContactSystemWebForms/src
 export MONO_IOMAP=all
@@ -28,7 +29,7 @@ fi
 dotnet build "$ROOT/CustomerContactSystem.slnx" -nologo -v q
 trap stop_services EXIT
 /usr/bin/python3 -m aiosmtpd -n -l 127.0.0.1:2525 -c aiosmtpd.handlers.Mailbox /tmp/ccs/mail > /tmp/ccs/smtp.log 2>&1 &
-cp "$ROOT/stubs/fixyourstreet/data.json" /tmp/ccs/fys.json
+[ -f /tmp/ccs/fys.json ] || cp "$ROOT/stubs/fixyourstreet/data.json" /tmp/ccs/fys.json
 /usr/bin/python3 "$ROOT/stubs/fixyourstreet/server.py" /tmp/ccs/fys.json 8081 > /tmp/ccs/fys.log 2>&1 &
 fastcgi-mono-server4 /applications=/:$SITE /socket=tcp:127.0.0.1:9000 > /tmp/ccs/fastcgi.log 2>&1 &
 nginx -p "$ROOT/" -c run/nginx.conf

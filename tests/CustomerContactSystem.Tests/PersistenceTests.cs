@@ -57,6 +57,10 @@ namespace CustomerContactSystem.Tests
                 new NhibernateRepository<Enquiry>(session).Update(enquiry);
             }
             Assert.Equal(1L, Database.Scalar("SELECT COUNT(*) FROM EnquiryComments WHERE EnquiryId = @p0", id));
+
+            // The stand-in holds no incident 900: this enquiry's queued status updates and comment are set aside, so the site's exports never send them.
+            Database.Scalar("UPDATE EnquiryFixYourStreetStatusUpdates SET StatusSent = 1 WHERE EnquiryId = @p0", id);
+            Database.Scalar("UPDATE EnquiryComments SET FixYourStreetCommentId = -1 WHERE EnquiryId = @p0 AND FixYourStreetCommentId = 0", id);
         }
     }
 }
