@@ -1,6 +1,7 @@
 namespace dravavel.FixYourStreetDotNet
 {
 	using System;
+	using System.Globalization;
 	using System.Net;
 	using System.Xml;
 	
@@ -13,10 +14,12 @@ namespace dravavel.FixYourStreetDotNet
 		public static XmlDocument GetXmlFromUrl(string url)
 		{
 			// Create new webclient
-			WebClient webClient = new WebClient();
-			
-			// Download data from url into XML document
-			string data = webClient.DownloadString(url);
+			string data;
+			using (WebClient webClient = new WebClient())
+			{
+				// Download data from url into XML document
+				data = webClient.DownloadString(url);
+			}
 
 			// Create and return new xml document
 			XmlDocument xDoc = new XmlDocument();
@@ -52,9 +55,8 @@ namespace dravavel.FixYourStreetDotNet
 			double value = 0.0;
 			if (node != null)
 			{
-				// TryParse uses the current culture, so a reply of "53.3" can fail to parse,
-				// giving 0, where the comma is the decimal mark.
-				double.TryParse(node.InnerText, out value);
+				// The service writes a dot as the decimal mark, whatever this machine's culture.
+				double.TryParse(node.InnerText, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
 			}
 			return value;
 		}

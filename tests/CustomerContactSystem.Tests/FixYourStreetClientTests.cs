@@ -41,7 +41,7 @@ namespace CustomerContactSystem.Tests
         private static string Incident(int id, string status)
         {
             return "{\"id\": " + id + ", \"incident_title\": \"Title " + id + "\", \"incident_description\": \"Description " + id + "\", \"incident_date\": \"2026-11-0" + id + " 10:00:00\", " +
-                "\"location_name\": \"Street\", \"location_latitude\": 53, \"location_longitude\": -9, \"organisation_id\": 7, \"organisation_name\": \"Council\", \"active\": 1, " +
+                "\"location_name\": \"Street\", \"location_latitude\": 53.35, \"location_longitude\": -9, \"organisation_id\": 7, \"organisation_name\": \"Council\", \"active\": 1, " +
                 "\"status\": \"" + status + "\", \"categories\": [{\"category_id\": " + id + ", \"category_title\": \"Cat " + id + "\"}], \"media\": [{\"media_type\": 1, \"media_link\": \"l" + id + "\"}]}";
         }
 
@@ -64,6 +64,10 @@ namespace CustomerContactSystem.Tests
             Assert.Equal("Title 5|Description 5|P|Cat 5|l5|7|True", string.Join("|", incident.Title, incident.Description, incident.Status,
                 incident.Categories.Single().CategoryName, incident.MediaItems.Single().MediaUrl, incident.OrganisationId, incident.IsActive));
             Assert.Equal(new DateTime(2026, 11, 5, 10, 0, 0), incident.IncidentDate);
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try { Assert.Equal(53.35, _client.GetIncidentById(3).Latitude); }
+            finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
             Assert.Equal(5, _client.GetIncidentAfterId(3).Id);
             Assert.Null(_client.GetIncidentAfterId(8));
             Assert.Equal(3, _client.GetIncidentBeforeId(5).Id);
