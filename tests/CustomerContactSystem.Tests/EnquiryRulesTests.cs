@@ -61,6 +61,18 @@ namespace CustomerContactSystem.Tests
         }
 
         [Fact]
+        public void Avoidable_AddedTwiceBeforeSavingIsHeldOnce_AndCanBeRemoved()
+        {
+            var enquiry = Linked();
+            var avoidable = new EnquiryAvoidable { ReasonAvoidable = "Website was unclear" };
+            enquiry.AddAvoidable(avoidable);
+            enquiry.AddAvoidable(avoidable);
+            Assert.Same(avoidable, enquiry.Avoidables.Single());
+            enquiry.RemoveAvoidable(avoidable);
+            Assert.Empty(enquiry.Avoidables);
+        }
+
+        [Fact]
         public void Close_WithoutCommitment_PostsResponseAndQueuesInProgressThenClosed()
         {
             var enquiry = Linked();

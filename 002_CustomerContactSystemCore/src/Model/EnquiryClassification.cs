@@ -9,7 +9,7 @@ namespace CustomerContactSystem.Core.Model
         protected override void Validate()
         {
             if (string.IsNullOrEmpty(Classification))
-                AddBrokenRule(new BusinessRule("TypeName", "Type name is required!"));
+                AddBrokenRule(new BusinessRule("Classification", "Classification is required!"));
         }
 
     }

@@ -18,15 +18,15 @@ namespace CustomerContactSystem.Core.Model
             // a null reference.
             if (FirstReferredTo == null || FirstReferredTo.Id == 0)
             {
-                AddBrokenRule(new BusinessRule("CurrentlyReferredTo", "Currently referred to is required!"));
+                AddBrokenRule(new BusinessRule("FirstReferredTo", "Currently referred to is required!"));
             }
             if (FirstReferredToDepartment == null || FirstReferredToDepartment.Id == 0)
             {
-                AddBrokenRule(new BusinessRule("CurrentlyReferredToDepartment", "Department is required!"));
+                AddBrokenRule(new BusinessRule("FirstReferredToDepartment", "Department is required!"));
             }
             if (FirstReferredToGroup == null || FirstReferredToGroup.Id == 0)
             {
-                AddBrokenRule(new BusinessRule("CurrentlyReferredToGroup", "Group is required!"));
+                AddBrokenRule(new BusinessRule("FirstReferredToGroup", "Group is required!"));
             }
         }
     }

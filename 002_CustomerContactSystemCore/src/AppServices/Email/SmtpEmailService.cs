@@ -17,9 +17,11 @@ namespace CustomerContactSystem.Core.AppServices.Email
         {
             // Sends synchronously. An unreachable server or a bad address throws to the caller,
             // and nothing retries.
-            var smtp = new SmtpClient(_settings.SmptServerAddress);
-            var mailMessage = new MailMessage(email.SentFrom, email.Recipient, email.Subject, email.MessageContent) {IsBodyHtml = email.IsHtml};
-            smtp.Send(mailMessage);
+            using (var smtp = new SmtpClient(_settings.SmptServerAddress))
+            using (var mailMessage = new MailMessage(email.SentFrom, email.Recipient, email.Subject, email.MessageContent) {IsBodyHtml = email.IsHtml})
+            {
+                smtp.Send(mailMessage);
+            }
         }
     }
 }

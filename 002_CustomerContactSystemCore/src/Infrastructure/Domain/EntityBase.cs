@@ -37,6 +37,11 @@ namespace CustomerContactSystem.Core.Infrastructure.Domain
                 return true;
             if ((object)entity1 == null || (object)entity2 == null)
                 return false;
+            if ((object)entity1 == (object)entity2)
+                return true;
+            // A lazy proxy derives from its entity's class, so either may be the other's type.
+            if (!entity1.GetType().IsInstanceOfType(entity2) && !entity2.GetType().IsInstanceOfType(entity1))
+                return false;
             if (!IsTransient(entity1) && !IsTransient(entity2))
                 return entity1.Id.ToString() == entity2.Id.ToString();
             return false;
