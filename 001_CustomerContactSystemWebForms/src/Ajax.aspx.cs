@@ -60,14 +60,14 @@ namespace CustomerContactSystem.WebForms
             if (ctx.Request.QueryString["id"] != null)
                 enquiryId = int.Parse(ctx.Request.QueryString["id"]);
 
-            // no id
-            if (enquiryId == 0)
+            // no id, or no such enquiry
+            var enquiry = enquiryId == 0 ? null : enquiryRepository.GetById(enquiryId);
+            if (enquiry == null)
             {
                 status = "Invalid Enquiry Id!";
             }
             else
             {
-                var enquiry = enquiryRepository.GetById(enquiryId);
                 var currentReferral = enquiry.CurrentReferral;
 
                 // these params can be emtpy if the referral for the enquiry has been ended

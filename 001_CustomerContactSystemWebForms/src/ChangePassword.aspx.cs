@@ -63,7 +63,7 @@ namespace CustomerContactSystem.WebForms
                 return false;
             }
 
-            if (OldPassword.Text.Trim() != u.Password)
+            if (OldPassword.Text != u.Password)
             {
                 ErrorMsg.Text = "Incorrect current password entered!";
                 return false;

@@ -25,7 +25,7 @@ namespace CustomerContactSystem.WebForms
                 AreaCovered = "",
                 Username = Username.Text.Trim(),
                 DisplayName = DisplayName.Text.Trim(),
-                Password = Password.Text.Trim(),
+                Password = Password.Text,
                 Email = Email.Text.Trim(),
                 IsActive = true
             };

@@ -57,13 +57,16 @@ namespace CustomerContactSystem.Tests
             int category;
             var department = AddDepartmentWithGeneralCategory(out category);
             var id = CustomerAndWizardTests.CreateEnquiry(_site, "type=ffu", false, "Old detail", "2031-01-01");
-            _site.Submit("Enquiries/Edit.aspx?id=" + id, "UpdateEnquiry", "Classifications", "1", "Departments", department.ToString(), "Sources", "2",
-                "EnquiryDetail", "New detail");
+            var rep = Convert.ToInt32(Database.Scalar("INSERT INTO Reps (FirstName, SecondName, Email, IsActive) VALUES ('Ina', 'Left', 'ina@ccs.example', 0); SELECT LAST_INSERT_ID();"));
+            Database.Scalar("UPDATE Enquiries SET RepId = @p0 WHERE Id = @p1", rep, id);
+            Assert.Contains("<option selected=\"selected\" value=\"" + rep + "\">Ina Left</option>", _site.Get("Enquiries/Edit.aspx?id=" + id));
+            _site.PostBack("Enquiries/Edit.aspx?id=" + id, "UpdateEnquiry", "Classifications", "1", "Departments", department.ToString(), "Sources", "2",
+                "Reps", rep.ToString(), "EnquiryDetail", "New detail");
             Assert.Equal("/Enquiries/EditNewDepartment.aspx?id=" + id + "&dept=" + department, _site.Location);
             _site.Submit("Enquiries/EditNewDepartment.aspx?id=" + id + "&dept=" + department, "UpdateEnquiry", "Categories", category.ToString());
             Assert.Equal("/Enquiries/View.aspx?id=" + id, _site.Location);
 
-            Assert.Equal("New detail|2|" + category, Database.Scalar("SELECT CONCAT(EnquiryDetail, '|', SourceId, '|', CategoryId) FROM Enquiries WHERE Id = @p0", id));
+            Assert.Equal("New detail|2|" + category + "|" + rep, Database.Scalar("SELECT CONCAT(EnquiryDetail, '|', SourceId, '|', CategoryId, '|', RepId) FROM Enquiries WHERE Id = @p0", id));
             var view = _site.Get("Enquiries/View.aspx?id=" + id);
             Assert.Contains("Category updated from General (Roads) to General (", view);
             Assert.Contains("New detail", view);

@@ -107,6 +107,7 @@ namespace CustomerContactSystem.Tests
 
             var fay = Sql("SELECT CustomerId FROM Enquiries WHERE Id = @p0");
             Assert.Contains("View.aspx?id=" + _id + "\"", _site.Get("Enquiries/Customers/Enquiries.aspx?customerid=" + fay + "&id=" + _id));
+            Assert.Contains(">" + _id + " &amp; 2</a>", _site.Get("Enquiries/Customers/Enquiries.aspx?customerid=" + fay + "&id=" + _id + "%20%26%202"));
             _site.Get("Enquiries/Customers/Enquiries.aspx?customerid=" + fay + "&view=excel");
             Assert.Equal("CustomerEnquiries.xls", _site.Last.Content.Headers.ContentDisposition.FileName);
             Assert.Contains("Fay " + surname + ", 6 Mill Lane:Detail tests", _site.Html);

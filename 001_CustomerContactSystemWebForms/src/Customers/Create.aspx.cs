@@ -47,8 +47,8 @@ namespace CustomerContactSystem.WebForms.Customers
 
         private string RedirectToSearchPath(string customerId)
         {
-            string result = "~/Customers/Search.aspx?firstname=" + FirstNameQry + "&secondname=" + SecondNameQry +
-                "&address=" + AddressQry + "&contactable=" + ContactableOnlyQry;
+            string result = "~/Customers/Search.aspx?firstname=" + Server.UrlEncode(FirstNameQry) + "&secondname=" + Server.UrlEncode(SecondNameQry) +
+                "&address=" + Server.UrlEncode(AddressQry) + "&contactable=" + ContactableOnlyQry;
 
             if(customerId.Length > 0)
             {

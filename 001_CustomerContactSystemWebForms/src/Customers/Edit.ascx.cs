@@ -82,7 +82,7 @@ namespace CustomerContactSystem.WebForms.Customers
 
         private string RedirectToSearchPath(string customerId)
         {
-            string redirect = "~/Customers/Search.aspx?firstname=" + FirstNameQry + "&secondname=" + SecondNameQry + "&address=" + AddressQry + "&contactable=" + ContactableOnlyQry;
+            string redirect = "~/Customers/Search.aspx?firstname=" + Server.UrlEncode(FirstNameQry) + "&secondname=" + Server.UrlEncode(SecondNameQry) + "&address=" + Server.UrlEncode(AddressQry) + "&contactable=" + ContactableOnlyQry;
 
             if (customerId.Length > 0)
                 redirect += "#" + customerId;

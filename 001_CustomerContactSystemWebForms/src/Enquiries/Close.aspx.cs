@@ -28,7 +28,7 @@ namespace CustomerContactSystem.WebForms.Enquiries
         {
             if (!IsValidPageRequest(true, true, "id")) return;
 
-            EnquiryIdCaption.Text = Request.QueryString["id"];
+            EnquiryIdCaption.Text = Server.HtmlEncode(Request.QueryString["id"]);
             EnquiryIdCaption.NavigateUrl = "~/Enquiries/View.aspx?id=" + Request.QueryString["id"];
             GetUsers();
         }
@@ -79,6 +79,11 @@ namespace CustomerContactSystem.WebForms.Enquiries
             //  then all updates apply to it..
             var enquiryID = int.Parse(Request.QueryString["id"]);
             var enquiry = EnquiryRepository.GetById(enquiryID);
+            if (enquiry == null)
+            {
+                CloseEnquiryResultMessage.Text = "Error Enquiry not found!";
+                return;
+            }
 
             if (commitmentClosure != null)
             {

@@ -27,7 +27,7 @@ namespace CustomerContactSystem.WebForms.Enquiries
             else
                 this.CancelDeleteLink.NavigateUrl = "~/Enquiries/Search.aspx";
 
-            this.EnquiryId.Text = Request.QueryString["id"];
+            this.EnquiryId.Text = Server.HtmlEncode(Request.QueryString["id"]);
         }
 
         protected void DeleteEnquiryClick(object sender, EventArgs e)
@@ -49,9 +49,15 @@ namespace CustomerContactSystem.WebForms.Enquiries
             if (!IsValidObject(enquiryDeletion, this.DeleteEnquiryResultMessage))
                 return;
 
+            var enquiry = EnquiryRepository.GetById(enquiryId);
+            if (enquiry == null)
+            {
+                this.DeleteEnquiryResultMessage.Text = "Error Enquiry not found!";
+                return;
+            }
+
             EnquiryDeletionRepository.Add(enquiryDeletion);
 
-            var enquiry = EnquiryRepository.GetById(enquiryId);
             enquiry.Delete(LoggedUser.DisplayName, enquiryDeletion);
 
             EnquiryRepository.Update(enquiry);
@@ -71,7 +77,7 @@ namespace CustomerContactSystem.WebForms.Enquiries
                 if (key.ToString() == "id" || key.ToString() == "from")
                     continue;
 
-                sb.Append("&" + key + "=" + Request.QueryString[key.ToString()]);
+                sb.Append("&" + key + "=" + Server.UrlEncode(Request.QueryString[key.ToString()]));
             }
 
             return sb.ToString().Trim(new[] { '&' });

@@ -10,8 +10,8 @@ namespace CustomerContactSystem.WebForms.Enquiries
     public partial class Edit : BasePage
     {
         /// <summary>
-        /// Runs on every request, postbacks included, so the dropdowns are rebound and the form
-        /// refilled from the stored enquiry before any click handler reads them.
+        /// Runs on the first request only: on a postback IsValidPageRequest returns false, so the
+        /// posted values reach the click handler unchanged.
         /// </summary>
         protected void Page_Load(object sender, EventArgs e)
         {
@@ -47,8 +47,7 @@ namespace CustomerContactSystem.WebForms.Enquiries
 
         void GetReps()
         {
-            // Only active reps are listed; an enquiry whose rep is inactive has no matching item
-            // to select.
+            // Only active reps are listed; GetEnquiry adds an enquiry's inactive rep so that it stays selected.
             var reps = RepRepository.QueryOver().Where(r => r.IsActive).OrderBy(r => r.FirstName).Asc.ThenBy(r => r.SecondName).Asc.List();
 
             // Index 0 is the "--N/A--" item with value "0"; the update and change-log code treat
@@ -83,6 +82,10 @@ namespace CustomerContactSystem.WebForms.Enquiries
             SetDropDownListIndexFromValue(Sources, enquiry.Source.Id.ToString(CultureInfo.InvariantCulture));
             IsMediaEnquiry.Checked = enquiry.IsMediaEnquiry;
             IsConfidential.Checked = enquiry.IsConfidential;
+            if (enquiry.Rep != null && Reps.Items.FindByValue(enquiry.Rep.Id.ToString(CultureInfo.InvariantCulture)) == null)
+            {
+                Reps.Items.Add(new ListItem(enquiry.Rep.FullName, enquiry.Rep.Id.ToString(CultureInfo.InvariantCulture)));
+            }
             SetDropDownListIndexFromValue(Reps, enquiry.Rep != null ? enquiry.Rep.Id.ToString(CultureInfo.InvariantCulture) : "0");
             // Stored detail uses "<br />" for line breaks; it is shown with line breaks and
             // UpdateEnquiryClick turns them back into "<br />".
@@ -247,8 +250,7 @@ namespace CustomerContactSystem.WebForms.Enquiries
                 });
             }
 
-            // The three rep checks cover set from none, removed, and changed; removal also passes
-            // the "changed" test, so it logs two entries.
+            // The three rep checks cover set from none, removed, and changed to another rep.
             if (enquiry.Rep == null && Reps.SelectedIndex > 0)
             {
                 changes.Add(new EnquiryHistory
@@ -267,7 +269,7 @@ namespace CustomerContactSystem.WebForms.Enquiries
                 });
             }
 
-            if (enquiry.Rep != null)
+            if (enquiry.Rep != null && Reps.SelectedIndex > 0)
             {
                 if (enquiry.Rep.Id.ToString(CultureInfo.InvariantCulture) != Reps.SelectedItem.Value)
                 {

@@ -18,7 +18,7 @@ namespace CustomerContactSystem.WebForms.Enquiries
             if (!IsValidPageRequest(true, true, "id,dept"))
                 return;
 
-            EnquiryIdCaption.Text = Request.QueryString["id"];
+            EnquiryIdCaption.Text = Server.HtmlEncode(Request.QueryString["id"]);
             EnquiryIdCaption.NavigateUrl = "~/Enquiries/View.aspx?id=" + Request.QueryString["id"];
             GetCategories();
         }
@@ -51,6 +51,11 @@ namespace CustomerContactSystem.WebForms.Enquiries
 
             int enquiryId = int.Parse(Request.QueryString["id"]);
             var enquiry = EnquiryRepository.GetById(enquiryId);
+            if (enquiry == null)
+            {
+                UpdateEnquiryResultMessage.Text = "Error Enquiry not found!";
+                return;
+            }
 
             enquiry.ChangeCategory(category);
 

@@ -11,7 +11,7 @@ namespace CustomerContactSystem.WebForms.Enquiries
                 return;
             }
             
-            EnquiryIdCaption.Text = Request.QueryString["id"];
+            EnquiryIdCaption.Text = Server.HtmlEncode(Request.QueryString["id"]);
             EnquiryIdCaption.NavigateUrl = "~/Enquiries/View.aspx?id=" + Request.QueryString["id"];
             CancelSetAsAnonLink.NavigateUrl = "~/Enquiries/View.aspx?id=" + Request.QueryString["id"];
         }
@@ -28,8 +28,11 @@ namespace CustomerContactSystem.WebForms.Enquiries
             }
 
             int enquiryId = int.Parse(Request.QueryString["id"]);
-            // There is no null check here, unlike Edit; an unknown id fails on the next line.
             var enquiry = EnquiryRepository.GetById(enquiryId);
+            if (enquiry == null)
+            {
+                return;
+            }
             enquiry.SetAsAnonymous(LoggedUser.DisplayName);
             EnquiryRepository.Update(enquiry);
 

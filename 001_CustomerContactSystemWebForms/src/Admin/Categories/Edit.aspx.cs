@@ -63,6 +63,11 @@ namespace CustomerContactSystem.WebForms.Admin.Categories
 
             var categoryId = int.Parse(Request.QueryString["id"]);
             var category = EnquiryCategoryRepository.GetById(categoryId);
+            if(category == null)
+            {
+                ErrorMsg.Text = "Category not found!";
+                return;
+            }
 
             // LoadReference is used so that only the id is needed here; no department row is
             // fetched just to set the association.

@@ -43,6 +43,11 @@ namespace CustomerContactSystem.WebForms.Admin.Classifications
 
             classification.Classification = ClassificationName.Text;
 
+            if (!IsValidObject(classification, SaveClassificationResultMessage))
+            {
+                return;
+            }
+
             EnquiryClassificationRepository.Update(classification);
 
             Response.Redirect("~/Admin/Classifications/List.aspx");

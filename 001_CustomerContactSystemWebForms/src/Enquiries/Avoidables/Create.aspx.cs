@@ -9,7 +9,7 @@ namespace CustomerContactSystem.WebForms.Enquiries.Avoidables
         {
             if (!IsValidPageRequest(true, true, "id")) return;
 
-            EnquiryIdCaption.Text = Request.QueryString["id"];
+            EnquiryIdCaption.Text = Server.HtmlEncode(Request.QueryString["id"]);
             EnquiryIdCaption.NavigateUrl = "~/Enquiries/View.aspx?id=" + Request.QueryString["id"];
         }
 

@@ -12,7 +12,7 @@ namespace CustomerContactSystem.WebForms.Enquiries.Comments
                 return;
             }
 
-            EnquiryIdCaption.Text = Request.QueryString["id"];
+            EnquiryIdCaption.Text = Server.HtmlEncode(Request.QueryString["id"]);
             EnquiryIdCaption.NavigateUrl = "~/Enquiries/View.aspx?id=" + Request.QueryString["id"];
             CancelDeleteLink.NavigateUrl = "~/Enquiries/View.aspx?id=" + Request.QueryString["id"];
         }

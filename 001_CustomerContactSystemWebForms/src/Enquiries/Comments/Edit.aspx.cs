@@ -31,6 +31,10 @@ namespace CustomerContactSystem.WebForms.Enquiries.Comments
 
             int enquiryId = int.Parse(Request.QueryString["id"]);
             var enquiry = EnquiryRepository.GetById(enquiryId);
+            if (enquiry == null)
+            {
+                return;
+            }
             int commentId = int.Parse(Request.QueryString["commentid"]);
             // SingleOrDefault gives null when no comment has this id.
             var comment = enquiry.Comments.SingleOrDefault(c => c.Id == commentId);
@@ -76,6 +80,11 @@ namespace CustomerContactSystem.WebForms.Enquiries.Comments
             
             int enquiryId = int.Parse(Request.QueryString["id"]);
             var enquiry = EnquiryRepository.GetById(enquiryId);
+            if (enquiry == null)
+            {
+                SubmitCommentResultMessage.Text = "Error enquiry not found!";
+                return;
+            }
             
             int commentId = int.Parse(Request.QueryString["commentid"]);
             // The enquiry applies the change and returns the comment, which is validated before

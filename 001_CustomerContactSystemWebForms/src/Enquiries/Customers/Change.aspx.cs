@@ -24,10 +24,9 @@ namespace CustomerContactSystem.WebForms.Enquiries.Customers
             EnquiryIdCaption.Text = Request.QueryString["id"];
             EnquiryIdCaption.NavigateUrl = "~/Enquiries/View.aspx?id=" + Request.QueryString["id"];
 
-            CreateNewLink.NavigateUrl = "~/Customers/Create.aspx?" + GetQueryString();
-
             GetCustomer();
             SetValuesFromQueryString();
+            CreateNewLink.NavigateUrl = "~/Customers/Create.aspx?" + GetQueryString();
 
             if (Request.QueryString.Count > 1)
             {

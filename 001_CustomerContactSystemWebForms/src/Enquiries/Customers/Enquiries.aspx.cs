@@ -21,7 +21,7 @@ namespace CustomerContactSystem.WebForms.Enquiries.Customers
             if(Request.QueryString["id"] != null)
             {
                 EnquiryHeader.Visible = true;
-                EnquiryIdCaption.Text = Request.QueryString["id"];
+                EnquiryIdCaption.Text = Server.HtmlEncode(Request.QueryString["id"]);
                 EnquiryIdCaption.NavigateUrl = "~/Enquiries/View.aspx?id=" + Request.QueryString["id"];
             }
 

@@ -13,7 +13,7 @@ namespace CustomerContactSystem.WebForms.Enquiries.Documents
                 return;
             }
 
-            EnquiryIdCaption.Text = Request.QueryString["id"];
+            EnquiryIdCaption.Text = Server.HtmlEncode(Request.QueryString["id"]);
             EnquiryIdCaption.NavigateUrl = "~/Enquiries/View.aspx?id=" + Request.QueryString["id"];
 
             GetUsers();

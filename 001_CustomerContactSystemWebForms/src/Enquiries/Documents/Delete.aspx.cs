@@ -18,7 +18,7 @@ namespace CustomerContactSystem.WebForms.Enquiries.Documents
             if(!IsValidPageRequest(true, true, "id,documentid"))
                 return;
 
-            EnquiryIdCaption.Text = Request.QueryString["id"];
+            EnquiryIdCaption.Text = Server.HtmlEncode(Request.QueryString["id"]);
             EnquiryIdCaption.NavigateUrl = "~/Enquiries/View.aspx?id=" + Request.QueryString["id"];
             CancelDeleteLink.NavigateUrl = "~/Enquiries/View.aspx?id=" + Request.QueryString["id"];
         }
@@ -36,6 +36,8 @@ namespace CustomerContactSystem.WebForms.Enquiries.Documents
             var documentId = int.Parse(Request.QueryString["documentid"]);
             var enquiryId = int.Parse(Request.QueryString["id"]);
             var enquiry = EnquiryRepository.GetById(enquiryId);
+            if(null == enquiry)
+                return;
 
             // SingleOrDefault makes sure the document belongs to this enquiry. A document id from
             // a different enquiry gives null and nothing is deleted.

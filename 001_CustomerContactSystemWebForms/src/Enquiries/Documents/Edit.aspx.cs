@@ -26,6 +26,10 @@ namespace CustomerContactSystem.WebForms.Enquiries.Documents
             int documentId = int.Parse(Request.QueryString["documentid"]);
 
             Enquiry enquiry = EnquiryRepository.GetById(enquiryId);
+            if(enquiry == null)
+            {
+                return;
+            }
 
             EnquiryDocument document = (from d in enquiry.Documents
                                         where d.Id == documentId
@@ -52,6 +56,11 @@ namespace CustomerContactSystem.WebForms.Enquiries.Documents
             int documentId = int.Parse(Request.QueryString["documentid"]);
 
             Enquiry enquiry = EnquiryRepository.GetById(enquiryId);
+            if(enquiry == null)
+            {
+                SubmitDocumentResultMessage.Text = "Error enquiry not found!";
+                return;
+            }
 
             EnquiryDocument document = enquiry.UpdateDocument(LoggedUser.DisplayName, documentId, DocumentName.Text, DocumentDescription.Text);
 

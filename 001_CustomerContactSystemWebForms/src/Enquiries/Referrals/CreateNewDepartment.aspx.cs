@@ -16,7 +16,7 @@ namespace CustomerContactSystem.WebForms.Enquiries.Referrals
         {
             if (!IsValidPageRequest(true, true, "id,dept")) return;
 
-            EnquiryIdCaption.Text = Request.QueryString["id"];
+            EnquiryIdCaption.Text = Server.HtmlEncode(Request.QueryString["id"]);
             EnquiryIdCaption.NavigateUrl = "~/Enquiries/View.aspx?id=" + Request.QueryString["id"];
             GetCategories();
         }
