@@ -59,6 +59,11 @@ namespace CustomerContactSystem.WebForms.Enquiries.Referrals
 
             int enquiryId = int.Parse(Request.QueryString["id"]);
             var enquiry = EnquiryRepository.GetById(enquiryId);
+            if (enquiry == null)
+            {
+                ReferEnquiryResultMessage.Text = "Error Enquiry not found!";
+                return;
+            }
 
             var enquiryUrl = ConfigSettings.SiteRoot + "Enquiries/View.aspx?id=" + enquiryId;
 

@@ -46,6 +46,11 @@ namespace CustomerContactSystem.WebForms.Enquiries.Referrals
             //  then all updates apply to it..
             var enquiryId = int.Parse(Request.QueryString["id"]);
             var enquiry = EnquiryRepository.GetById(enquiryId);
+            if (enquiry == null)
+            {
+                UpdateEnquiryResultMessage.Text = "Error Enquiry not found!";
+                return;
+            }
 
             // make the changes:
             enquiry.ChangeCategory(enquiryCategory);
