@@ -3,7 +3,7 @@
 # site at http://127.0.0.1:8080/ behind nginx. Logs, received mail and the stand-in's data go under /tmp/ccs; the
 # stand-in's data, like the database, is made at the first start and kept from one start to the next.
 ROOT=$(cd "$(dirname "${BASH_SOURCE[0]}")/.." && pwd)
-SITE=$ROOT/001_CustomerContactSystemWebForms/src
+SITE=$ROOT/CustomerContactSystem.WebForms
 export MONO_IOMAP=all
 set -e
 missing=$(for p in mono-devel mono-fastcgi-server4 nginx-light mariadb-server python3-aiosmtpd; do dpkg -s $p >/dev/null 2>&1 || echo $p; done)
@@ -24,7 +24,7 @@ if ! mysql -e "USE CustomerContactSystem" 2>/dev/null; then
   mysql -e "CREATE DATABASE CustomerContactSystem;
     CREATE USER IF NOT EXISTS 'ccs'@'localhost' IDENTIFIED BY 'ccs'; CREATE USER IF NOT EXISTS 'ccs'@'127.0.0.1' IDENTIFIED BY 'ccs';
     GRANT ALL ON CustomerContactSystem.* TO 'ccs'@'localhost'; GRANT ALL ON CustomerContactSystem.* TO 'ccs'@'127.0.0.1';"
-  cat "$ROOT"/002_CustomerContactSystemCore/sql/schema.sql "$ROOT"/002_CustomerContactSystemCore/sql/seed.sql | mysql CustomerContactSystem
+  cat "$ROOT"/CustomerContactSystem.Core/sql/schema.sql "$ROOT"/CustomerContactSystem.Core/sql/seed.sql | mysql CustomerContactSystem
 fi
 dotnet build "$ROOT/CustomerContactSystem.slnx" -nologo -v q
 trap stop_services EXIT

@@ -18,7 +18,7 @@ namespace CustomerContactSystem.Tests
         {
             var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
             while (!File.Exists(Path.Combine(dir.FullName, "CustomerContactSystem.slnx"))) dir = dir.Parent;
-            var webConfig = XDocument.Load(Path.Combine(dir.FullName, "001_CustomerContactSystemWebForms", "src", "web.config"));
+            var webConfig = XDocument.Load(Path.Combine(dir.FullName, "CustomerContactSystem.WebForms", "web.config"));
             var section = webConfig.Root.Element(XName.Get("hibernate-configuration", "urn:nhibernate-configuration-2.2"));
             return new Configuration().Configure(section.CreateReader()).BuildSessionFactory();
         });

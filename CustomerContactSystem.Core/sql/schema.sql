@@ -1,4 +1,4 @@
--- Customer Contact System schema (MariaDB), matching the NHibernate mappings in src/DataAccess/nHibernate/Mappings.
+-- Customer Contact System schema (MariaDB), matching the NHibernate mappings in DataAccess/nHibernate/Mappings.
 CREATE TABLE Departments (Id INT AUTO_INCREMENT PRIMARY KEY, DepartmentName VARCHAR(255) NOT NULL);
 CREATE TABLE UserGroups (Id INT AUTO_INCREMENT PRIMARY KEY, GroupName VARCHAR(255) NOT NULL);
 CREATE TABLE UserRoles (Id INT AUTO_INCREMENT PRIMARY KEY, `Rank` SMALLINT NOT NULL, RoleName VARCHAR(255) NOT NULL, RoleDescription VARCHAR(255) NOT NULL);
