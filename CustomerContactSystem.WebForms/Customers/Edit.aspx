@@ -1,4 +1,4 @@
-<%@ Page Title="Edit Customer" Language="C#" MasterPageFile="~/Site.Master" AutoEventWireup="true" CodeBehind="Edit.ascx.cs" Inherits="CustomerContactSystem.WebForms.Customers.Edit" %>
+<%@ Page Title="Edit Customer" Language="C#" MasterPageFile="~/Site.Master" AutoEventWireup="true" CodeBehind="Edit.aspx.cs" Inherits="CustomerContactSystem.WebForms.Customers.Edit" %>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
     <h2>Edit Customer</h2>
     <p><asp:HyperLink ID="ReturnToSearchLink" runat="server">Back to search</asp:HyperLink></p>

@@ -1,4 +1,4 @@
-<%@ Page Title="Enquiry Created" Language="C#" MasterPageFile="~/Site.Master" AutoEventWireup="true" CodeBehind="Create5.ascx.cs" Inherits="CustomerContactSystem.WebForms.Enquiries.Create5" %>
+<%@ Page Title="Enquiry Created" Language="C#" MasterPageFile="~/Site.Master" AutoEventWireup="true" CodeBehind="Create5.aspx.cs" Inherits="CustomerContactSystem.WebForms.Enquiries.Create5" %>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
     <h2>Enquiry Created</h2>
     <ul>

@@ -1,4 +1,4 @@
-<%@ Page Title="Reps" Language="C#" MasterPageFile="~/Site.Master" AutoEventWireup="true" CodeBehind="List.ascx.cs" Inherits="CustomerContactSystem.WebForms.Admin.Reps.List" %>
+<%@ Page Title="Reps" Language="C#" MasterPageFile="~/Site.Master" AutoEventWireup="true" CodeBehind="List.aspx.cs" Inherits="CustomerContactSystem.WebForms.Admin.Reps.List" %>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
     <h2>Reps</h2>
     <p><asp:HyperLink ID="CreateNewLink" runat="server" NavigateUrl="~/Admin/Reps/Create.aspx">Create new</asp:HyperLink></p>

@@ -1,4 +1,4 @@
-<%@ Page Title="Create Source" Language="C#" MasterPageFile="~/Site.Master" AutoEventWireup="true" CodeBehind="Create.ascx.cs" Inherits="CustomerContactSystem.WebForms.Admin.Sources.Create" %>
+<%@ Page Title="Create Source" Language="C#" MasterPageFile="~/Site.Master" AutoEventWireup="true" CodeBehind="Create.aspx.cs" Inherits="CustomerContactSystem.WebForms.Admin.Sources.Create" %>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
     <h2>Create Source</h2>
     <p><asp:Label ID="CreateNewSourceResultMessage" runat="server" CssClass="error" /></p>

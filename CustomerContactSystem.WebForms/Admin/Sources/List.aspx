@@ -1,4 +1,4 @@
-<%@ Page Title="Sources" Language="C#" MasterPageFile="~/Site.Master" AutoEventWireup="true" CodeBehind="List.ascx.cs" Inherits="CustomerContactSystem.WebForms.Admin.Sources.List" %>
+<%@ Page Title="Sources" Language="C#" MasterPageFile="~/Site.Master" AutoEventWireup="true" CodeBehind="List.aspx.cs" Inherits="CustomerContactSystem.WebForms.Admin.Sources.List" %>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
     <h2>Sources</h2>
     <p><asp:HyperLink ID="CreateNewLink" runat="server" NavigateUrl="~/Admin/Sources/Create.aspx">Create new</asp:HyperLink></p>

@@ -1,4 +1,4 @@
-<%@ Page Title="Delete Comment" Language="C#" MasterPageFile="~/Site.Master" AutoEventWireup="true" CodeBehind="Delete.ascx.cs" Inherits="CustomerContactSystem.WebForms.Enquiries.Comments.Delete" %>
+<%@ Page Title="Delete Comment" Language="C#" MasterPageFile="~/Site.Master" AutoEventWireup="true" CodeBehind="Delete.aspx.cs" Inherits="CustomerContactSystem.WebForms.Enquiries.Comments.Delete" %>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
     <h2>Delete Comment</h2>
     <p>Enquiry <asp:HyperLink ID="EnquiryIdCaption" runat="server" /></p>

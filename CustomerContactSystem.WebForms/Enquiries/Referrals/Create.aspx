@@ -1,4 +1,4 @@
-<%@ Page Title="Refer Enquiry" Language="C#" MasterPageFile="~/Site.Master" AutoEventWireup="true" CodeBehind="Create.ascx.cs" Inherits="CustomerContactSystem.WebForms.Enquiries.Referrals.Create" %>
+<%@ Page Title="Refer Enquiry" Language="C#" MasterPageFile="~/Site.Master" AutoEventWireup="true" CodeBehind="Create.aspx.cs" Inherits="CustomerContactSystem.WebForms.Enquiries.Referrals.Create" %>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
     <h2>Refer Enquiry</h2>
     <p>Enquiry <asp:HyperLink ID="EnquiryIdCaption" runat="server" /></p>
