@@ -286,13 +286,12 @@ namespace dravavel.FixYourStreetDotNet
 		}
 
 		/// <summary>
-		/// The parameter is used as a comment id, so this returns comments whose id is greater than
-		/// the value given.
+		/// Returns the comments whose id is greater than the comment id given.
 		/// </summary>
-		public List<FixYourStreetComment> GetCommentsGreaterThan(int incidentId, bool nonAuthorityOnly)
+		public List<FixYourStreetComment> GetCommentsGreaterThan(int commentId, bool nonAuthorityOnly)
 		{
 			List<FixYourStreetComment> comments = new List<FixYourStreetComment>();
-			string commentUrl = _fysFullUrl + "getcomments.php?comment_id=>" + incidentId;
+			string commentUrl = _fysFullUrl + "getcomments.php?comment_id=>" + commentId;
 			if (nonAuthorityOnly)
 			{
 				commentUrl += "&filter=x";
@@ -402,7 +401,6 @@ namespace dravavel.FixYourStreetDotNet
 			url = url + "&stat=" + fysStatus;
 			
 			XmlDocument xDoc = FixYourStreetUtility.GetXmlFromUrl(url);
-			response.NewId = 0;
 			response.ErrorCode = FixYourStreetUtility.GetNodeInt(xDoc.SelectSingleNode("response/error"));
 			response.ErrorDescription = FixYourStreetUtility.GetNodeString(xDoc.SelectSingleNode("response/error_description"));
 			return response;
