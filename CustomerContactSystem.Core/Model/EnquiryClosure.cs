@@ -5,10 +5,6 @@ namespace CustomerContactSystem.Core.Model
 {
     public class EnquiryClosure : Entity
     {
-        public EnquiryClosure()
-        {
-        }
-
         public virtual DateTime DateClosed { get; set; }
         public virtual User ClosedBy { get; set; }
         public virtual Department ClosedByDepartment { get; set; }

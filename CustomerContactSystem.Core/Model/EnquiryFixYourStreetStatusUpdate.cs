@@ -9,7 +9,7 @@ namespace CustomerContactSystem.Core.Model
         public virtual int FixYourStreetId { get; set; }
         public virtual string Status { get; set; }
         public virtual bool StatusSent { get; set; }
-        public virtual System.Nullable<System.DateTime> DateSent { get; set; }
+        public virtual System.DateTime? DateSent { get; set; }
 
         protected override void Validate()
         {
@@ -20,7 +20,7 @@ namespace CustomerContactSystem.Core.Model
                 AddBrokenRule(new BusinessRule("DateCreated", "Date created is required!"));
 
             if(FixYourStreetId==0)
-                AddBrokenRule(new BusinessRule("FixYourSreetId", "Fix Your Street Id is required!"));
+                AddBrokenRule(new BusinessRule("FixYourStreetId", "Fix Your Street Id is required!"));
 
             if (string.IsNullOrEmpty(Status))
                 AddBrokenRule(new BusinessRule("Status","Status is required!"));

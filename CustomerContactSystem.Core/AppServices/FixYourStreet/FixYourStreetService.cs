@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using dravavel.FixYourStreetDotNet;
 using CustomerContactSystem.Core.Model;
-using FixYourStreetClient = dravavel.FixYourStreetDotNet.FixYourStreetClient;
 
 namespace CustomerContactSystem.Core.AppServices.FixYourStreet
 {
