@@ -42,8 +42,8 @@ namespace CustomerContactSystem.WebForms
             {
                 // The call is made only to prove the service is reachable. Its value is shown so
                 // the authority's last id can be seen.
-                var lastIda = client.GetIncidentIdLastUsed();
-                FysConnectionCheck.Text = "Success! Last Id used for your Authority:" + lastIda;
+                var lastId = client.GetIncidentIdLastUsed();
+                FysConnectionCheck.Text = "Success! Last Id used for your Authority:" + lastId;
             }
             catch (Exception)
             {

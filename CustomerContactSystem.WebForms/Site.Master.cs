@@ -5,7 +5,6 @@ using CustomerContactSystem.Core.Infrastructure.Configuration;
 using CustomerContactSystem.Core.Infrastructure.DataAccess;
 using CustomerContactSystem.Core.Model;
 using StructureMap;
-using IApplicationSettings = CustomerContactSystem.Core.Infrastructure.Configuration.IApplicationSettings;
 
 namespace CustomerContactSystem.WebForms
 {

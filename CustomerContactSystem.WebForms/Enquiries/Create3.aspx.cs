@@ -1,5 +1,4 @@
 using System;
-using System.Linq.Expressions;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using CustomerContactSystem.Core.Infrastructure.Utility;

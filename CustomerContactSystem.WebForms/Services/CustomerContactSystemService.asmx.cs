@@ -4,8 +4,6 @@ using System.Linq;
 using System.Web;
 using System.Web.Services;
 using System.Configuration;
-using System.Linq.Expressions;
-using NHibernate.Criterion.Lambda;
 
 using CustomerContactSystem.Core.DataAccess.nHibernate;
 using CustomerContactSystem.Core.Model;

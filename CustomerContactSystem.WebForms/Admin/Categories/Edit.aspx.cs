@@ -13,9 +13,8 @@ namespace CustomerContactSystem.WebForms.Admin.Categories
         /// <param name="e">The <see cref="System.EventArgs"/> instance containing the event data.</param>
         protected void Page_Load(object sender, EventArgs e)
         {
-            // Page_Load runs on postbacks too; the second argument here presumably controls
-            // whether a postback stops the load, so that typed values are not overwritten before
-            // SaveCategoryClick reads them.
+            // Page_Load runs on postbacks too; ensureNotPostBack stops the load there, so that
+            // typed values are not overwritten before SaveCategoryClick reads them.
             if(!IsValidPageRequest(true, true, "id"))
                 return;
 

@@ -67,9 +67,9 @@ namespace CustomerContactSystem.WebForms.Admin.Users
         {
             // get user
             int userId = int.Parse(Request.QueryString["id"]);
-            User _u = UserRepository.GetById(userId);
+            User user = UserRepository.GetById(userId);
             //handle the scenario where the user doesn't exist
-            if (_u == null)
+            if (user == null)
             {
                 return;
             }
@@ -77,20 +77,20 @@ namespace CustomerContactSystem.WebForms.Admin.Users
 
             // populate form fields
             DepartmentList.SelectedIndex =
-                DepartmentList.Items.IndexOf(DepartmentList.Items.                    FindByValue(_u.Department.Id.ToString(System.Globalization.CultureInfo.InvariantCulture)));
+                DepartmentList.Items.IndexOf(DepartmentList.Items.FindByValue(user.Department.Id.ToString(System.Globalization.CultureInfo.InvariantCulture)));
             GroupList.SelectedIndex =
-                GroupList.Items.IndexOf(GroupList.Items.FindByValue(_u.UserGroup.Id.ToString(System.Globalization.CultureInfo.InvariantCulture)));
-            DisplayName.Text = _u.DisplayName;
-            Email.Text = _u.Email;
-            Username.Text = _u.Username;
-            Password.Text = _u.Password;
-            FrontLine.Checked = _u.FirstPointOfContact;
-            AreaCovered.Text = _u.AreaCovered;
-            IsActive.Checked = _u.IsActive;
+                GroupList.Items.IndexOf(GroupList.Items.FindByValue(user.UserGroup.Id.ToString(System.Globalization.CultureInfo.InvariantCulture)));
+            DisplayName.Text = user.DisplayName;
+            Email.Text = user.Email;
+            Username.Text = user.Username;
+            Password.Text = user.Password;
+            FrontLine.Checked = user.FirstPointOfContact;
+            AreaCovered.Text = user.AreaCovered;
+            IsActive.Checked = user.IsActive;
 
 
             // populate role checkbox
-            List<string> rolesList = _u.Roles.Select(role => role.RoleName).ToList();
+            List<string> rolesList = user.Roles.Select(role => role.RoleName).ToList();
             foreach (RepeaterItem item in RoleList.Items)
             {
                 // iterate through repeater items
@@ -118,32 +118,32 @@ namespace CustomerContactSystem.WebForms.Admin.Users
 
             // get user from context
             int userId = Convert.ToInt32(Request.QueryString["id"]);
-            User _user = UserRepository.GetById(userId);
+            User user = UserRepository.GetById(userId);
             //handle the scenario where the user doesn't exist
-            if (_user == null)
+            if (user == null)
             {
                 return;
             }
 
 
             // get dropdowns fields from service
-            Department _dep = DepartmentRepository.LoadReference(int.Parse(DepartmentList.SelectedItem.Value));
-            UserGroup _grp = UserGroupRepository.LoadReference(int.Parse(GroupList.SelectedItem.Value));
+            Department department = DepartmentRepository.LoadReference(int.Parse(DepartmentList.SelectedItem.Value));
+            UserGroup group = UserGroupRepository.LoadReference(int.Parse(GroupList.SelectedItem.Value));
 
             // update user
-            _user.Department = _dep;
-            _user.UserGroup = _grp;
-            _user.DisplayName = DisplayName.Text;
-            _user.Email = Email.Text;
-            _user.Username = Username.Text;
-            _user.Password = Password.Text;
-            _user.PasswordMatch = Password.Text;
-            _user.FirstPointOfContact = FrontLine.Checked;
-            _user.AreaCovered = AreaCovered.Text;
-            _user.IsActive = IsActive.Checked;
+            user.Department = department;
+            user.UserGroup = group;
+            user.DisplayName = DisplayName.Text;
+            user.Email = Email.Text;
+            user.Username = Username.Text;
+            user.Password = Password.Text;
+            user.PasswordMatch = Password.Text;
+            user.FirstPointOfContact = FrontLine.Checked;
+            user.AreaCovered = AreaCovered.Text;
+            user.IsActive = IsActive.Checked;
 
             // validate user
-            if (!IsValidObject(_user, ErrorMsg))
+            if (!IsValidObject(user, ErrorMsg))
             {
                 return;
             }
@@ -166,16 +166,16 @@ namespace CustomerContactSystem.WebForms.Admin.Users
 
                 // check / uncheck role
                 if (chk.Checked)
-                    _user.AddRole(userRole);
+                    user.AddRole(userRole);
                 else
-                    _user.RemoveRole(userRole);
+                    user.RemoveRole(userRole);
             }
 
             // save user
-            UserRepository.Update(_user);
+            UserRepository.Update(user);
 
             // redirect to user list
-            Response.Redirect("~/Admin/Users/List.aspx#" + _user.Id);
+            Response.Redirect("~/Admin/Users/List.aspx#" + user.Id);
         }
     }
 }

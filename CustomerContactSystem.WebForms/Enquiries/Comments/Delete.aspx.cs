@@ -18,8 +18,8 @@ namespace CustomerContactSystem.WebForms.Enquiries.Comments
         }
 
         /// <summary>
-        /// Page_Load also runs on postback, so the query string has already been checked once
-        /// before this handler.
+        /// Page_Load stops before its query-string check on a postback, so the request is checked
+        /// here.
         /// </summary>
         protected void SubmitDeletionClick(object sender, EventArgs e)
         {
